@@ -342,6 +342,21 @@ public class HighScoreTable
 	}
 	
 	/// <summary>
+	/// The stats popup's high-score pages, one for each TableType and in its order; Len sizes the table array.
+	/// </summary>
+	public enum PageNum
+	{
+		cumulative_rating, cumulative_word, brain_score, brain_num, brain_rating,
+		tc5_score, tc5_num, tc5_rating, tc10_score, tc10_num, tc10_rating,
+		tc15_score, tc15_num, tc15_rating, tc30_score, tc30_num, tc30_rating,
+		fml5_score, fml5_num, fml5_rating, fml10_score, fml10_num, fml10_rating,
+		fml15_score, fml15_num, fml15_rating, fml30_score, fml30_num, fml30_rating,
+		wf5_score, wf5_num, wf5_rating, wf10_score, wf10_num, wf10_rating,
+		wf15_score, wf15_num, wf15_rating, wf30_score, wf30_num, wf30_rating,
+		Len
+	};
+
+	/// <summary>
 	/// Len must stay last; it sizes gameCentreIDStrArray.
 	/// </summary>
 	public enum TableType

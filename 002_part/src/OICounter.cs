@@ -149,7 +149,7 @@ public class OICounter
 	/// countStep is the amount moved each timeVal seconds. Its sign is ignored and is set from the
 	/// direction between startVal and destVal.
 	/// </summary>
-	public void SetUpIntervalCount(float startVal, float destVal, float countStep, float timeVal, AudioSource tickAS, AudioSource finishAS, AudioSource durationLoopAS)
+	public void SetUpIntervalCount(float startVal, float destVal, float countStep, float timeVal, AudioSource tickAS = null, AudioSource finishAS = null, AudioSource durationLoopAS = null)
 	{
 		this.prevCurrentVal = (int)startVal;
 		this.currentVal = startVal;

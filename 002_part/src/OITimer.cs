@@ -32,7 +32,7 @@ public class OITimer
 		this.finished = true;
 	}
 
-	public void Setup (float seconds, bool startImmediately, int numRuns, OITimer.TimerRepeatDelegate repeatFunction, OITimer.TimerFinishedDelegate finishedFunction)
+	public void Setup (float seconds, bool startImmediately, int numRuns, OITimer.TimerRepeatDelegate repeatFunction, OITimer.TimerFinishedDelegate finishedFunction = null)
 	{
 		this.accumTimeSec = 0f;
 		this.finished = false;
