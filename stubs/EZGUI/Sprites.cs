@@ -117,11 +117,11 @@ public class AutoSpriteControlBase : AutoSpriteBase {
 		if (tapped) InvokeMethod();
 	}
 
-	/// <summary>A drag across the screen from one point to another: PRESS, DRAG along the way, RELEASE at the end.</summary>
-	public void Drag(Vector3 from, Vector3 to, int steps) {
-		Send(POINTER_INFO.INPUT_EVENT.PRESS, from, from);
-		for (int i = 1; i <= steps; i++) Send(POINTER_INFO.INPUT_EVENT.DRAG, from + (to - from) * ((float)i / steps), from);
-		Send(POINTER_INFO.INPUT_EVENT.RELEASE, to, from);
+	/// <summary>A drag along screen points: PRESS at the first, DRAG at each later one, RELEASE at the last.</summary>
+	public void Drag(params Vector3[] path) {
+		Send(POINTER_INFO.INPUT_EVENT.PRESS, path[0], path[0]);
+		for (int i = 1; i < path.Length; i++) Send(POINTER_INFO.INPUT_EVENT.DRAG, path[i], path[0]);
+		Send(POINTER_INFO.INPUT_EVENT.RELEASE, path[path.Length - 1], path[0]);
 	}
 }
 

@@ -24,7 +24,7 @@ namespace UnityEngine {
 
 		/// <summary>Loads a scene at once (the first scene, or a test's own).</summary>
 		public static void LoadLevelNow(string sceneName) {
-			foreach (GameObject go in objects.ToArray()) if (!go.kept) DestroyNow(go);
+			foreach (GameObject go in objects.ToArray()) if (!go.kept && go.transform.parent == null) DestroyNow(go);
 			objects.RemoveAll(o => o.destroyed);
 			Action builder;
 			if (!builders.TryGetValue(sceneName, out builder)) {
@@ -42,6 +42,16 @@ namespace UnityEngine {
 		}
 
 		internal static void LoadLevel(string sceneName) { pendingLevel = sceneName; }
+
+		/// <summary>Ends every object, kept ones too, and starts time again: a fresh run in the same process.</summary>
+		public static void Reset() {
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			objects.Clear();
+			destroyQueue.Clear();
+			pendingLevel = null;
+			HasQuit = false;
+			Time.time = 0;
+		}
 
 		/// <summary>Runs one frame: time moves on by Time.deltaTime, then Start, Update, invokes and coroutines, then destroys and a pending load.</summary>
 		public static void Frame() {

@@ -1,0 +1,8 @@
+// The start's BoardScenes scene builders.
+using UnityEngine;
+using static SceneKit;
+
+public static partial class Scenes {
+	static void RegisterBoardScenes() {
+	}
+}
