@@ -14,6 +14,7 @@ public class Runner {
 		string data = Path.GetFullPath(dataFolder);
 		Application.dataPath = Application.platform == RuntimePlatform.IPhonePlayer ? data : Path.Combine(data, "Raw");
 		Application.persistentDataPath = Path.GetFullPath(saveFolder);
+		if (Application.platform == RuntimePlatform.IPhonePlayer) Screen.fullScreen = true;   // an iPad's screen is always full
 		Directory.CreateDirectory(Application.persistentDataPath);
 		Scenes.RegisterAll();
 	}
@@ -61,18 +62,35 @@ public class Runner {
 		throw new ArgumentException("no active " + typeof(T).Name + " named " + path);
 	}
 
-	public void Press(string name) { Find<AutoSpriteControlBase>(name).Tap(); }
+	public void Press(string name) {
+		AutoSpriteControlBase c = Find<AutoSpriteControlBase>(name);
+		if (!BoardBlocked(c)) c.Tap();
+	}
+
+	/// <summary>A board scene's collider blocker, while active, stands in front of the board and takes the touches meant for
+	/// its segments and spin buttons.</summary>
+	static bool BoardBlocked(Component c) {
+		Transform t = c.transform;
+		while (t != null && t.GetComponent<Board>() == null) t = t.parent;
+		if (t == null || !Player.Objects.Any(o => o.activeInHierarchy && o.GetComponent<BoxCollider>() != null)) return false;
+		Console.WriteLine("[blocked] the board takes no input now");
+		return true;
+	}
 
 	/// <summary>The segment on show at a slot of a wheel (slots count round the wheel as it stands).</summary>
 	public static Segment SegmentAt(int wheel, int slot) {
 		return Find<Wheel>("Wheel" + wheel).GetSegAccountingForWheelPos(slot);
 	}
 
-	public void Tap(int wheel, int slot) { SegmentAt(wheel, slot).circleButton.Tap(); }
+	public void Tap(int wheel, int slot) {
+		Segment seg = SegmentAt(wheel, slot);
+		if (!BoardBlocked(seg)) seg.circleButton.Tap();
+	}
 
 	/// <summary>Turns a wheel by dragging one of its segments round the wheel's centre.</summary>
 	public void Drag(int wheel, int slot, float degrees) {
 		Segment seg = SegmentAt(wheel, slot);
+		if (BoardBlocked(seg)) return;
 		Vector3 centre = Camera.mainCamera.WorldToScreenPoint(seg.wheelRef.transform.position);
 		Vector3 from = Camera.mainCamera.WorldToScreenPoint(seg.transform.position);
 		const int steps = 10;
@@ -91,7 +109,10 @@ public class Runner {
 		foreach (GameObject go in Player.Objects) {
 			if (!go.activeInHierarchy) continue;
 			foreach (SpriteText st in go.GetComponentsInChildren<SpriteText>().Where(t => t.gameObject == go))
-				if (!st.IsHidden() && !string.IsNullOrEmpty(st.Text) && st.color.a > 0) sb.AppendLine(go.name + ": " + st.Text.Replace("\n", " | "));
+				if (!st.IsHidden() && !string.IsNullOrEmpty(st.Text) && st.color.a > 0 && (go.GetComponent<MeshRenderer>()?.enabled ?? true)) sb.AppendLine(ShownName(go) + ": " + st.Text.Replace("\n", " | "));
+			// The board scenes' picture-only displays (countdown, level completed, time up) while they show, by frame.
+			PackedSprite ps = go.name.EndsWith("Display") ? go.GetComponent<PackedSprite>() : null;
+			if (ps != null && !ps.IsHidden() && ps.Color.a > 0) sb.AppendLine(go.name + ": frame " + ps.CurrentFrame);
 		}
 		for (int w = 0; w < 7; w++) {
 			Wheel wheel = Player.Objects.Select(o => o.GetComponent<Wheel>()).FirstOrDefault(c => c != null && c.gameObject.name == "Wheel" + w && c.gameObject.activeInHierarchy);
@@ -101,6 +122,14 @@ public class Runner {
 			sb.AppendLine();
 		}
 		return sb.ToString();
+	}
+
+	/// <summary>A text's name, under its parent's (as `press` takes a path) where another text on show has the same name,
+	/// such as each social button's LoggedInStatusText.</summary>
+	static string ShownName(GameObject go) {
+		Transform p = go.transform.parent;
+		bool repeated = Player.Objects.Any(o => o != go && o.name == go.name && o.activeInHierarchy && o.GetComponent<SpriteText>() != null);
+		return repeated && p != null ? p.gameObject.name + "/" + go.name : go.name;
 	}
 
 	/// <summary>A letter sprite's frame: 0 to 25 are A to Z, 26 on the same letters highlighted (shown in lower case).</summary>

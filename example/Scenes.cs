@@ -10,6 +10,9 @@ public static partial class Scenes {
 		RegisterMainMenu();
 		RegisterRules();
 		RegisterBoardScenes();
+		RegisterTimeChallenge();
+		RegisterFollowMyLead();
+		RegisterBrainGame();
 	}
 
 	/// <summary>The branding splash scene: its controller shows the splash images found in the branding folder, then the loading sprite.</summary>

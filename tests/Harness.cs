@@ -1,6 +1,7 @@
 // The tests' start: the same runner and scene builders as the console start, one process-wide game with fresh saves per test.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,15 +19,32 @@ public static class Harness {
 	}
 	public static string Root { get { return root; } }
 
-	/// <summary>A fresh run from the first scene, with empty saves and a seeded Random.</summary>
-	public static Runner Fresh(int seed = 1) {
+	/// <summary>A fresh run from the first scene (a new start of the program: windowed), with empty saves unless kept, and a seeded Random.</summary>
+	public static Runner Fresh(int seed = 1, bool keepSaves = false) {
 		Player.Reset();
-		if (Directory.Exists(Saves)) Directory.Delete(Saves, true);
+		Screen.fullScreen = false;
+		if (!keepSaves && Directory.Exists(Saves)) Directory.Delete(Saves, true);
 		if (runner == null) runner = new Runner(Path.Combine(root, "Data"), Saves);
+		ResetGameStatics();
 		Directory.CreateDirectory(Saves);
 		UnityEngine.Random.seed = seed;
 		runner.Start();
 		return runner;
+	}
+
+	static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> initialStatics;
+
+	/// <summary>The game's static state as a new process has it: taken once after every class's initialiser ran, then put back.</summary>
+	static void ResetGameStatics() {
+		const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+		var fields = typeof(SaveGame).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(statics)).Where(f => !f.IsLiteral && !f.IsInitOnly);
+		if (initialStatics == null) {
+			foreach (Type t in typeof(SaveGame).Assembly.GetTypes())
+				if (!t.ContainsGenericParameters) System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			initialStatics = fields.ToDictionary(f => f, f => f.GetValue(null));
+		}
+		foreach (var kv in initialStatics) kv.Key.SetValue(null, kv.Value);
 	}
 
 	/// <summary>Runs frames until the condition holds, failing after the given seconds.</summary>

@@ -439,9 +439,11 @@ public class MainMenuController : MonoBehaviour {
 			break;
 		}	
 		
-		// Shift+Escape quits. F toggles full screen and resyncs the prefs checkbox so it matches
-		// the new mode.
-		if(Input.GetKey(KeyCode.LeftShift))
+		// While the name keyboard takes input, physical keys type the name. Otherwise Shift+Escape
+		// quits, and F toggles full screen and resyncs the prefs checkbox so it matches the new mode.
+		if(keyboardInputAllowed)
+			PhysicalKeyboardInputHandler();
+		else if(Input.GetKey(KeyCode.LeftShift))
 		{
 			if(Input.GetKeyDown(KeyCode.Escape))
 			{

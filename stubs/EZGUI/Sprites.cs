@@ -108,10 +108,12 @@ public class AutoSpriteControlBase : AutoSpriteBase {
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, 0f);
 	}
 
-	/// <summary>A tap at the control's place on screen: PRESS, TAP, RELEASE, then the method it invokes.</summary>
+	/// <summary>A tap at the control's place on screen: PRESS, a frame with the control held down (as a finger's down and up fall
+	/// on different frames: hold-to-repeat controls step once), then TAP, RELEASE and the method it invokes.</summary>
 	public void Tap() {
 		Vector3 pos = Camera.mainCamera.WorldToScreenPoint(transform.position);
 		Send(POINTER_INFO.INPUT_EVENT.PRESS, pos, pos);
+		Player.Frame();
 		bool tapped = Send(POINTER_INFO.INPUT_EVENT.TAP, pos, pos);
 		Send(POINTER_INFO.INPUT_EVENT.RELEASE, pos, pos);
 		if (tapped) InvokeMethod();

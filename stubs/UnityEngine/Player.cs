@@ -115,17 +115,12 @@ namespace UnityEngine {
 
 		internal static void ActivationChanged(GameObject go) {
 			if (building) return;
-			var stack = new Stack<GameObject>();
-			stack.Push(go);
-			while (stack.Count > 0) {
-				GameObject g = stack.Pop();
-				if (!g.activeInHierarchy) {
-					foreach (MonoBehaviour mb in Behaviours(g)) if (mb.awoken) { mb.Call("OnDisable"); mb.coroutines.Clear(); }
-					continue;
-				}
-				foreach (MonoBehaviour mb in Behaviours(g)) if (mb.awoken) { if (mb.enabled) mb.Call("OnEnable"); } else Awake(mb);
-				foreach (Transform child in g.transform) stack.Push(child.gameObject);
+			// Only the object itself: its children keep their own flags (SetActiveRecursively sets each one).
+			if (!go.activeInHierarchy) {
+				foreach (MonoBehaviour mb in Behaviours(go)) if (mb.awoken) { mb.Call("OnDisable"); mb.coroutines.Clear(); }
+				return;
 			}
+			foreach (MonoBehaviour mb in Behaviours(go)) if (mb.awoken) { if (mb.enabled) mb.Call("OnEnable"); } else Awake(mb);
 		}
 
 		internal static void QueueDestroy(Object obj) { if (obj != null) destroyQueue.Add(obj); }
