@@ -73,8 +73,12 @@ public static partial class Scenes {
 	/// </summary>
 	static T BuildModeScene<T>(string sceneName, Action<T> wire = null) where T : BaseGameModeController, new() {
 		// The board is made first, so its wheels and segments wake before the controller (BrainGame loads its level into them in Awake).
+		// The timed modes make their level in Start, which must come before the board's Start (it takes the controller's level):
+		// there the controller's object comes first.
+		bool boardFirst = typeof(T) == typeof(BrainGameController);
+		GameObject root = boardFirst ? null : Obj("RootGameObject");
 		Board board = BuildBoard(null, null);
-		GameObject root = Obj("RootGameObject");
+		if (boardFirst) root = Obj("RootGameObject");
 		T c = root.AddComponent<T>();
 		Transform r = root.transform;
 		board.transform.parent = r;

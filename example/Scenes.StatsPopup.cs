@@ -17,11 +17,12 @@ public static partial class Scenes {
 		if (on == null) on = Obj("StatsPopup");
 		on.transform.parent = parent;
 		StatsPopup sp = on.AddComponent<StatsPopup>();
-		Transform root = sp.transform;
 		sp.inGamePopup = !(controller is MainMenuController);
 		sp.popoutToYVal = 1f;
 
-		sp.backdropPS = Add<PackedSprite>("backdropPS", root);
+		// The rest of the popup sits on its backdrop: Deactivate switches the backdrop off with all it holds.
+		sp.backdropPS = Add<PackedSprite>("backdropPS", sp.transform);
+		Transform root = sp.backdropPS.transform;
 		sp.masterTitle = Add<PackedSprite>("masterTitle", root);
 
 		GameObject strip = sp.buttonStripGO = Obj("buttonStripGO", root);

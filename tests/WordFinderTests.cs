@@ -9,13 +9,14 @@ public class WordFinderTests {
 	static readonly BindingFlags Priv = BindingFlags.Instance | BindingFlags.NonPublic;
 	static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, Priv).GetValue(o); }
 
-	/// <summary>Word Finder at five minutes, loaded as the main menu loads it, with play under way (the word to find typed out).</summary>
+	/// <summary>Word Finder chosen from the main menu at five minutes, with play under way (the word to find typed out).</summary>
 	static WordFinderController Play(Runner r) {
 		Harness.Until(r, () => Player.LoadedLevel == "MainMenu", 10, "MainMenu");
-		SaveGame.loadLevelMode = 1;
-		SaveGame.gameMode = BaseGameModeController.GameMode.WordFinder;
-		SaveGame.timeLimit = 5;
-		Player.LoadLevelNow("WordFinder");
+		r.Wait(2);
+		r.Execute("press WordFinderClick");
+		r.Wait(2);
+		r.Execute("press LargeDialogPlayButtonPress");
+		Harness.Until(r, () => Player.LoadedLevel == "WordFinder", 10, "WordFinder");
 		var wf = Runner.Find<WordFinderController>("RootGameObject");
 		Harness.Until(r, () => Get<WordData>(wf, "currentWordToFind") != null && !wf.colliderBlocker.gameObject.active, 15, "word to find");
 		return wf;
