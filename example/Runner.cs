@@ -100,7 +100,7 @@ public class Runner {
 			Vector3 d = from - centre;
 			path.Add(centre + new Vector3(d.x * c - d.y * s, d.x * s + d.y * c, 0));
 		}
-		seg.circleButton.Drag(path.ToArray(), () => Frames(1));
+		seg.circleButton.Drag(path.ToArray());
 	}
 
 	/// <summary>What a player sees: the visible texts by object name, and on a board each wheel's letters by slot.</summary>

@@ -41,7 +41,12 @@ public class WordFinderTests {
 		Spell(r, w);
 		Assert.Equal(w.word, wf.boardRef.GetCurrentString());
 		r.Execute("tap " + w.wheelIDS[w.wordLen - 1] + " " + w.segIDS[w.wordLen - 1]);
-		r.Wait(2);
+		// The points award shows the word's points, then hides itself when its fade completes.
+		PointsAward award = Player.Objects.Select(o => o.GetComponent<PointsAward>()).First(a => a != null && a.animating);
+		Assert.Equal(w.word, award.wordStr);
+		Assert.Equal(w.points.ToString(), string.Concat(award.characterPSs.Take(w.points.ToString().Length).Select(c => c.CurrentFrame)));
+		Harness.Until(r, () => !award.animating, 10, "award faded");
+		Assert.Equal(0f, award.characterPSs[0].Color.a);
 		Assert.Equal(w.points, Score(wf));
 		Assert.Equal(w.points.ToString(), wf.scoreST.Text);
 		Assert.Equal("1", wf.numWordsFoundST.Text);

@@ -120,11 +120,11 @@ public class AutoSpriteControlBase : AutoSpriteBase {
 	}
 
 	/// <summary>A drag along screen points: PRESS at the first, DRAG at each later one, RELEASE at the last; a finger takes
-	/// time to move, so the start runs a frame (between) after each event but the last.</summary>
-	public void Drag(Vector3[] path, System.Action between = null) {
+	/// time to move, so a frame runs after each event but the last.</summary>
+	public void Drag(params Vector3[] path) {
 		Send(POINTER_INFO.INPUT_EVENT.PRESS, path[0], path[0]);
-		for (int i = 1; i < path.Length; i++) { between?.Invoke(); Send(POINTER_INFO.INPUT_EVENT.DRAG, path[i], path[0]); }
-		between?.Invoke();
+		for (int i = 1; i < path.Length; i++) { Player.Frame(); Send(POINTER_INFO.INPUT_EVENT.DRAG, path[i], path[0]); }
+		Player.Frame();
 		Send(POINTER_INFO.INPUT_EVENT.RELEASE, path[path.Length - 1], path[0]);
 	}
 }
