@@ -1,4 +1,5 @@
 // The start's Rules scene builders.
+using System.Linq;
 using UnityEngine;
 using static SceneKit;
 
@@ -85,9 +86,15 @@ public static partial class Scenes {
 		// Credits, page 11, with the web links (pictures on the page, address texts under the credits text).
 		bg = (rc.creditsBGPS = RulesSprite("creditsBGPS", popup, false)).transform;
 		rc.creditsRulesTextPS = RulesSprite("creditsRulesTextPS", bg, false);
-		(rc.garraniaWebLinkBUT, rc.garraniaWebLinkText) = WebLink(rc, "GarraniaPress", "www.game-site.example", bg, rc.creditsRulesTextPS.transform);
-		(rc.calteNoWebLinkBUT, rc.calteNoWebLinkText) = WebLink(rc, "CalteNoPress", "www.studio-one.example", bg, rc.creditsRulesTextPS.transform);
-		(rc.jalviNoWebLinkBUT, rc.jalviNoWebLinkText) = WebLink(rc, "JalviNoPress", "www.studio-two.example", bg, rc.creditsRulesTextPS.transform);
+		// Each link's picture and text invoke the handler named after its fields (xWebLinkBUT, xWebLinkText: XPress).
+		string[] addresses = { "www.game-site.example", "www.studio-one.example", "www.studio-two.example" };
+		var links = typeof(RulesController).GetFields().Where(f => f.Name.EndsWith("WebLinkBUT")).ToArray();
+		for (int i = 0; i < links.Length; i++) {
+			string link = links[i].Name.Substring(0, links[i].Name.Length - "WebLinkBUT".Length);
+			var (picture, text) = WebLink(rc, char.ToUpper(link[0]) + link.Substring(1) + "Press", addresses[i], bg, rc.creditsRulesTextPS.transform);
+			links[i].SetValue(rc, picture);
+			typeof(RulesController).GetField(link + "WebLinkText").SetValue(rc, text);
+		}
 
 		rc.returnToMainMenuButton = Button(rc, "MainMenuPress", root.transform);
 		Fill(rc, root.transform);

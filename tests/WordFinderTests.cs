@@ -93,7 +93,7 @@ public class WordFinderTests {
 		Harness.Until(r, () => wf.statsPopupRef.buttonsAvailable, 5 * 60 + 10, "stats popup at time up");
 		r.Execute("press StatsMainMenuButtonPress");
 		Harness.Until(r, () => Player.LoadedLevel == "MainMenu", 5, "MainMenu");
-		var table = new HighScoreTable(Path.Combine(Harness.Saves, "garrania-hs-wfs5"), "", "", 0, 10, HighScoreTable.TableType.WordFinderScore5Min);
+		var table = new HighScoreTable(Directory.GetFiles(Harness.Saves, "*-wfs5").Single(), "", "", 0, 10, HighScoreTable.TableType.WordFinderScore5Min);
 		Assert.Equal(w.points, table.entries[0].val);
 	}
 
