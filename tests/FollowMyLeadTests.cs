@@ -18,7 +18,7 @@ public class FollowMyLeadTests {
 		Assert.True(shown > 0 && shown < w.wordLen);
 		Assert.Equal(w.word.Substring(0, shown), fml.playerWordDisplayST.Text);
 
-		TimeChallengeTests.Spell(r, fml.boardRef, w, shown);
+		Harness.Spell(r, fml.boardRef, w, shown);
 		r.Execute("tap " + w.wheelIDS[w.wordLen - 1] + " " + w.segIDS[w.wordLen - 1]);   // the last letter again submits
 		Harness.Until(r, () => Presented(fml) != w && !fml.colliderBlocker.gameObject.active, 10, "next word presented");
 		Assert.Equal(w.points.ToString(), fml.scoreST.Text);

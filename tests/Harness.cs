@@ -55,4 +55,16 @@ public static class Harness {
 		}
 		Assert.True(condition(), what + " not reached in " + seconds + " s");
 	}
+
+	/// <summary>Spins each wheel of the word from its letter on (unless locked) to the word's position, then taps the letters from the given one on.</summary>
+	public static void Spell(Runner r, Board board, WordData w, int from = 0) {
+		for (int i = from; i < w.wordLen; i++) {
+			Wheel wheel = board.wheelScripts[w.wheelIDS[i]];
+			for (int n = 0; n < 6 && !wheel.locked && wheel.GetWheelPosition() != w.wheelPositions[wheel.wheelNum]; n++) {
+				r.Execute("press Wheel" + wheel.wheelNum + "/RotateButtonClicked");
+				Harness.Until(r, wheel.IsParked, 5, "wheel parked");
+			}
+		}
+		for (int i = from; i < w.wordLen; i++) r.Execute("tap " + w.wheelIDS[i] + " " + w.segIDS[i]);
+	}
 }

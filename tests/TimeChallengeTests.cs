@@ -19,31 +19,19 @@ public class TimeChallengeTests {
 		return c;
 	}
 
-	/// <summary>Spins each wheel of the word from its letter on (unless locked) to the word's position, then taps the letters from the given one on.</summary>
-	internal static void Spell(Runner r, Board board, WordData w, int from = 0) {
-		for (int i = from; i < w.wordLen; i++) {
-			Wheel wheel = board.wheelScripts[w.wheelIDS[i]];
-			for (int n = 0; n < 6 && !wheel.locked && wheel.GetWheelPosition() != w.wheelPositions[wheel.wheelNum]; n++) {
-				r.Execute("press Wheel" + wheel.wheelNum + "/RotateButtonClicked");
-				Harness.Until(r, wheel.IsParked, 5, "wheel parked");
-			}
-		}
-		for (int i = from; i < w.wordLen; i++) r.Execute("tap " + w.wheelIDS[i] + " " + w.segIDS[i]);
-	}
-
 	[Fact]
 	public void LevelWordScoresAndTimeUpSavesTheScoreInTheModesTable() {
 		Runner r = Harness.Fresh(3);
 		var tc = PlayMode<TimeChallengeController>(r, "TimeChallenge", GameMode.TimeChallenge, 5);
 		WordData w = tc.GetLevel().levelWordData.Values.Where(x => !x.banned).OrderBy(x => x.wordLen).First();
-		Spell(r, tc.boardRef, w);
+		Harness.Spell(r, tc.boardRef, w);
 		Assert.Equal(w.word, tc.playerWordDisplayST.Text);
 		r.Execute("tap " + w.wheelIDS[w.wordLen - 1] + " " + w.segIDS[w.wordLen - 1]);   // the last letter again submits
 		r.Wait(1.5f);
 		Assert.Equal(w.points.ToString(), tc.scoreST.Text);
 		Assert.Equal("1", tc.numWordsFoundST.Text);
 
-		Spell(r, tc.boardRef, w);
+		Harness.Spell(r, tc.boardRef, w);
 		r.Execute("press SubmitWordPress");   // repeated: refused, the score stays
 		r.Wait(1.5f);
 		Assert.Equal(w.points.ToString(), tc.scoreST.Text);

@@ -24,21 +24,12 @@ public class WordFinderTests {
 
 	static int Score(WordFinderController wf) { return Get<PlayersGame>(wf, "playersGame").score; }
 
-	/// <summary>Turns the word's wheels by their spin buttons to where the word lies, then taps its letters slot by slot.</summary>
-	static void Spell(Runner r, WordData w) {
-		foreach (int wheel in w.wheelIDS.Distinct()) {
-			Wheel wh = Runner.Find<Wheel>("Wheel" + wheel);
-			while (wh.GetWheelPosition() != w.wheelPositions[wheel]) { r.Execute("press Wheel" + wheel + "/RotateButtonClicked"); r.Wait(0.5f); }
-		}
-		for (int i = 0; i < w.wordLen; i++) r.Execute("tap " + w.wheelIDS[i] + " " + w.segIDS[i]);
-	}
-
 	[Fact]
 	public void SpellingTheWordToFindAlongItsPathScoresItsPoints() {
 		Runner r = Harness.Fresh(3);
 		WordFinderController wf = Play(r);
 		WordData w = Get<WordData>(wf, "currentWordToFind");
-		Spell(r, w);
+		Harness.Spell(r, wf.boardRef, w);
 		Assert.Equal(w.word, wf.boardRef.GetCurrentString());
 		r.Execute("tap " + w.wheelIDS[w.wordLen - 1] + " " + w.segIDS[w.wordLen - 1]);
 		// The points award shows the word's points, then hides itself when its fade completes.
@@ -72,7 +63,7 @@ public class WordFinderTests {
 		Runner r = Harness.Fresh(5);
 		WordFinderController wf = Play(r);
 		WordData first = Get<WordData>(wf, "currentWordToFind");
-		Spell(r, first);
+		Harness.Spell(r, wf.boardRef, first);
 		r.Execute("press SubmitWordPress");
 		Harness.Until(r, () => !wf.colliderBlocker.gameObject.active, 10, "next word");
 		WordData passed = Get<WordData>(wf, "currentWordToFind");
@@ -88,7 +79,7 @@ public class WordFinderTests {
 		Runner r = Harness.Fresh(6);
 		WordFinderController wf = Play(r);
 		WordData w = Get<WordData>(wf, "currentWordToFind");
-		Spell(r, w);
+		Harness.Spell(r, wf.boardRef, w);
 		r.Execute("press SubmitWordPress");
 		Harness.Until(r, () => wf.statsPopupRef.buttonsAvailable, 5 * 60 + 10, "stats popup at time up");
 		r.Execute("press StatsMainMenuButtonPress");
