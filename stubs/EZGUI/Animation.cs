@@ -85,8 +85,6 @@ public class EZAnimator : MonoBehaviour {
 	/// <summary>Stops the subject's animations where they are; their completion delegates aren't called.</summary>
 	public void Stop(object subject) { running.RemoveAll(a => a.GetSubject() == subject); }
 
-	public int Count { get { return running.Count; } }
-
 	void Update() {
 		foreach (EZAnimation anim in running.ToArray())
 			if (running.Contains(anim) && anim.Tick(Time.deltaTime)) running.Remove(anim);

@@ -43,8 +43,6 @@ public class AutoSpriteBase : SpriteRoot {
 
 	/// <summary>The frame on show: the index in the current animation.</summary>
 	public int CurrentFrame { get { return frame; } }
-	public int CurrentAnimation { get { return System.Array.IndexOf(animations, curAnim); } }
-	public bool IsAnimating() { return animating; }
 
 	public void PlayAnim(int index) {
 		curAnim = animations[index];
@@ -52,9 +50,6 @@ public class AutoSpriteBase : SpriteRoot {
 		SetFrame(0);
 		animating = curAnim.frameCount > 1;
 		frameTime = 0;
-	}
-	public void PlayAnim(string name) {
-		for (int i = 0; i < animations.Length; i++) if (animations[i].name == name) { PlayAnim(i); return; }
 	}
 	public void StopAnim() { animating = false; }
 	public void SetCurFrame(int index) {
@@ -95,7 +90,6 @@ public class AutoSpriteControlBase : AutoSpriteBase {
 	EZInputDelegate inputDelegate;
 
 	public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
-	public void RemoveInputDelegate(EZInputDelegate del) { inputDelegate -= del; }
 
 	/// <summary>Sends one input event to the delegates; true when they left it as it was.</summary>
 	protected bool Send(POINTER_INFO.INPUT_EVENT evt, Vector3 pos, Vector3 origPos) {
