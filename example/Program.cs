@@ -22,6 +22,8 @@ public static class Program {
 			try { runner.Execute(line); }
 			catch (Exception e) { Console.WriteLine("[error] " + (e.InnerException ?? e).Message); }
 		}
+		// The end of input closes the player as its window would, so the OnApplicationQuit handlers run.
+		if (!Player.HasQuit) Application.Quit();
 		return 0;
 	}
 }

@@ -1,4 +1,6 @@
 // Follow My Lead through the start's scene: following the presented word scores it, and pass costs the next word's points and presents another.
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -28,5 +30,19 @@ public class FollowMyLeadTests {
 		Harness.Until(r, () => Presented(fml) != next && !fml.colliderBlocker.gameObject.active, 20, "word after the pass");
 		Assert.True(next.passed);
 		Assert.Equal(System.Math.Max(0, w.points - next.points).ToString(), fml.scoreST.Text);
+	}
+
+	[Fact]
+	public void NewGameFromTheEndStatsSavesTheGamesHighScore() {
+		Runner r = Harness.Fresh(5);
+		var fml = TimeChallengeTests.PlayMode<FollowMyLeadController>(r, "FollowMyLead", GameMode.FollowMyLead, 5);
+		WordData w = Presented(fml);
+		Harness.Spell(r, fml.boardRef, w, fml.boardRef.GetCurrentWordLength());
+		r.Execute("press SubmitWordPress");
+		Harness.Until(r, () => fml.statsPopupRef.buttonsAvailable, 5 * 60 + 10, "stats popup at time up");
+		r.Execute("press StatsNewGameButtonPress");
+		r.Wait(3);   // the popup goes off, then the scene reloads
+		var table = new HighScoreTable(Directory.GetFiles(Harness.Saves, "*fmls5", SearchOption.AllDirectories).Single(), "", "", 0, 10, HighScoreTable.TableType.FollowMyLeadScore5Min);
+		Assert.Equal(w.points, table.entries[0].val);
 	}
 }

@@ -75,6 +75,22 @@ public class WordFinderTests {
 	}
 
 	[Fact]
+	public void TheWordsFoundListHoldsTheFoundWordAndNotThePassedOne() {
+		Runner r = Harness.Fresh(1);
+		WordFinderController wf = Play(r);
+		WordData found = Get<WordData>(wf, "currentWordToFind");
+		Harness.Spell(r, wf.boardRef, found);
+		r.Execute("press SubmitWordPress");
+		Harness.Until(r, () => !wf.colliderBlocker.gameObject.active, 10, "next word");
+		WordData passed = Get<WordData>(wf, "currentWordToFind");
+		r.Execute("press PassButtonPress");
+		Harness.Until(r, () => Get<WordData>(wf, "currentWordToFind") != passed && !wf.colliderBlocker.gameObject.active, 10, "word after the pass");
+		foreach (string c in new[] { "StatsPress", "WordsFoundButtonPress", "RightArrowButtonPress" }) { r.Execute("press " + c); r.Wait(1); }
+		Assert.Equal(found.word + " (" + found.points + ")", wf.statsPopupRef.wordsFoundLeftRows[0].Text);
+		Assert.DoesNotContain(wf.statsPopupRef.wordsFoundLeftRows, t => t.Text.Contains(passed.word));
+	}
+
+	[Fact]
 	public void TimeUpEntersTheScoreInTheSavedHighScoreTable() {
 		Runner r = Harness.Fresh(6);
 		WordFinderController wf = Play(r);

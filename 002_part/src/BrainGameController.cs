@@ -1225,6 +1225,7 @@ public class BrainGameController : BaseGameModeController {
 				PrepareAndReturnToMainMenu();
 				break;
 			case StatsCloseMode.NewGame:
+				AllSave();
 				// null is passed because this callback does not use the animation argument.
 				DialogOffReleoadRandomLevel(null);
 				break;

@@ -1327,6 +1327,7 @@ public class FollowMyLeadController : BaseGameModeController
 		}
 		else if ( statsCloseMode == StatsCloseMode.NewGame )
 		{
+			AllSave();
 			ReloadLevel();
 		}
 	}

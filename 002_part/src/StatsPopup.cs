@@ -1701,12 +1701,12 @@ public class StatsPopup : MonoBehaviour
     
     //LEFT PANEL
     int j = 0;
-    // Found words are collected in the level's indexed order, not re-sorted here. alphabeticalRefs
-    // was sized in Setup to the level's non-banned word count, so it can hold every submitted
-    // word.
+    // Found words (submitted and not passed) are collected in the level's indexed order, not
+    // re-sorted here. alphabeticalRefs was sized in Setup to the level's non-banned word count, so
+    // it can hold every found word.
     WordData[] refs = playersGameRef.levelRef.levelWordDataIndexed;
     for (int i=0; i<refs.Length; i++) {
-      if (refs[i].submitted) {
+      if (refs[i].submitted && !refs[i].passed) {
         alphabeticalRefs[j++] = refs[i];
       }
       // Stops once numWordsFound references are collected, so slots past that count keep whatever
