@@ -1,4 +1,5 @@
-// The start's board scenes: the shared board and mode-scene builders, and the Word Finder scene.
+// The start's board scenes: the shared board and mode-scene builders, and the Word Finder, Time Challenge and Follow My
+// Lead scenes. The last two are the shared mode scene alone; their controllers' other fields are plain placeholders.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -7,6 +8,8 @@ using static SceneKit;
 public static partial class Scenes {
 	static void RegisterBoardScenes() {
 		Player.RegisterScene("WordFinder", WordFinder);
+		Player.RegisterScene("TimeChallenge", () => BuildModeScene<TimeChallengeController>("TimeChallenge"));
+		Player.RegisterScene("FollowMyLead", () => BuildModeScene<FollowMyLeadController>("FollowMyLead"));
 	}
 
 	/// <summary>Side length of a wheel's hexagon and distance between neighbouring wheel centres, in world units (100 pixels each).</summary>

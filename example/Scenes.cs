@@ -10,8 +10,6 @@ public static partial class Scenes {
 		RegisterMainMenu();
 		RegisterRules();
 		RegisterBoardScenes();
-		RegisterTimeChallenge();
-		RegisterFollowMyLead();
 		RegisterBrainGame();
 	}
 
