@@ -1,6 +1,4 @@
 // Follow My Lead through the start's scene: following the presented word scores it, and pass costs the next word's points and presents another.
-using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -42,7 +40,7 @@ public class FollowMyLeadTests {
 		Harness.Until(r, () => fml.statsPopupRef.buttonsAvailable, 5 * 60 + 10, "stats popup at time up");
 		r.Execute("press StatsNewGameButtonPress");
 		r.Wait(3);   // the popup goes off, then the scene reloads
-		var table = new HighScoreTable(Directory.GetFiles(Harness.Saves, "*fmls5", SearchOption.AllDirectories).Single(), "", "", 0, 10, HighScoreTable.TableType.FollowMyLeadScore5Min);
+		var table = Harness.SavedTable("fmls5", HighScoreTable.TableType.FollowMyLeadScore5Min);
 		Assert.Equal(w.points, table.entries[0].val);
 	}
 }

@@ -56,6 +56,12 @@ public static class Harness {
 		Assert.True(condition(), what + " not reached in " + seconds + " s");
 	}
 
+	/// <summary>The saved high-score table with the given file suffix (e.g. "bgs"), read as the stats popup reads it.</summary>
+	public static HighScoreTable SavedTable(string table, HighScoreTable.TableType type) {
+		var prefix = (string)typeof(StatsPopup).GetField("HIGH_SCORE_PREFIX", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetRawConstantValue();
+		return new HighScoreTable(Path.Combine(Saves, prefix + table), "", "", 0, 10, type);
+	}
+
 	/// <summary>Spins each wheel of the word from its letter on (unless locked) to the word's position, then taps the letters from the given one on.</summary>
 	public static void Spell(Runner r, Board board, WordData w, int from = 0) {
 		for (int i = from; i < w.wordLen; i++) {

@@ -30,13 +30,8 @@ public class MainMenuTests {
 		return output;
 	}
 
-	static string HighScoreFile(string table) {
-		var prefix = (string)typeof(StatsPopup).GetField("HIGH_SCORE_PREFIX", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
-		return Path.Combine(Harness.Saves, prefix + table);
-	}
-
 	static void SeedScore(string table, HighScoreTable.TableType type, string name, int score) {
-		var t = new HighScoreTable(HighScoreFile(table), "", "", 0, 10, type);
+		var t = Harness.SavedTable(table, type);
 		t.SubmitEntryUniqueNameString(name, score, null, "g-" + name, true, true);
 		t.Save(true);
 	}
@@ -118,7 +113,7 @@ public class MainMenuTests {
 		Assert.Equal(0.5f, OISound.currentMusicVolume, 3);
 		Assert.Equal(0.3f, OISound.currentSoundFXVolume, 3);
 		Assert.True(Screen.fullScreen);
-		Assert.False(new HighScoreTable(HighScoreFile("bgs"), "", "", 0, 10, HighScoreTable.TableType.BrainGameScore).hasData);
+		Assert.False(Harness.SavedTable("bgs", HighScoreTable.TableType.BrainGameScore).hasData);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 // Time Challenge through the start's scene: a level word spelled along its links scores, and time up puts the score in the mode's saved table.
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -41,8 +40,7 @@ public class TimeChallengeTests {
 		r.Wait(1);
 		r.Execute("press StatsMainMenuButtonPress");
 		r.Wait(1);
-		string file = Directory.GetFiles(Harness.Saves, "*tcs5", SearchOption.AllDirectories).Single();
-		var table = new HighScoreTable(file, "", "", 0, 10, HighScoreTable.TableType.TimeChallengeScore5Min);
+		var table = Harness.SavedTable("tcs5", HighScoreTable.TableType.TimeChallengeScore5Min);
 		Assert.Equal(("ANNA", w.points), (table.entries[0].strName, table.entries[0].val));
 	}
 }

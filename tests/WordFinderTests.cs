@@ -1,5 +1,4 @@
 // Word Finder (issue 7): the board and Word Finder from the start.
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -59,7 +58,7 @@ public class WordFinderTests {
 	}
 
 	[Fact]
-	public void PassSpellsTheWordAndTakesItsPointsOff() {
+	public void PassSpellsTheWordTakesItsPointsOffAndLeavesItOutOfTheWordsFoundList() {
 		Runner r = Harness.Fresh(5);
 		WordFinderController wf = Play(r);
 		WordData first = Get<WordData>(wf, "currentWordToFind");
@@ -72,21 +71,8 @@ public class WordFinderTests {
 		Assert.Equal(passed.word, wf.boardRef.GetCurrentString());
 		Assert.Equal(System.Math.Max(0, first.points - passed.points), Score(wf));
 		Harness.Until(r, () => Get<WordData>(wf, "currentWordToFind") != passed && !wf.colliderBlocker.gameObject.active, 10, "word after the pass");
-	}
-
-	[Fact]
-	public void TheWordsFoundListHoldsTheFoundWordAndNotThePassedOne() {
-		Runner r = Harness.Fresh(1);
-		WordFinderController wf = Play(r);
-		WordData found = Get<WordData>(wf, "currentWordToFind");
-		Harness.Spell(r, wf.boardRef, found);
-		r.Execute("press SubmitWordPress");
-		Harness.Until(r, () => !wf.colliderBlocker.gameObject.active, 10, "next word");
-		WordData passed = Get<WordData>(wf, "currentWordToFind");
-		r.Execute("press PassButtonPress");
-		Harness.Until(r, () => Get<WordData>(wf, "currentWordToFind") != passed && !wf.colliderBlocker.gameObject.active, 10, "word after the pass");
 		foreach (string c in new[] { "StatsPress", "WordsFoundButtonPress", "RightArrowButtonPress" }) { r.Execute("press " + c); r.Wait(1); }
-		Assert.Equal(found.word + " (" + found.points + ")", wf.statsPopupRef.wordsFoundLeftRows[0].Text);
+		Assert.Equal(first.word + " (" + first.points + ")", wf.statsPopupRef.wordsFoundLeftRows[0].Text);
 		Assert.DoesNotContain(wf.statsPopupRef.wordsFoundLeftRows, t => t.Text.Contains(passed.word));
 	}
 
@@ -100,7 +86,7 @@ public class WordFinderTests {
 		Harness.Until(r, () => wf.statsPopupRef.buttonsAvailable, 5 * 60 + 10, "stats popup at time up");
 		r.Execute("press StatsMainMenuButtonPress");
 		Harness.Until(r, () => Player.LoadedLevel == "MainMenu", 5, "MainMenu");
-		var table = new HighScoreTable(Directory.GetFiles(Harness.Saves, "*-wfs5").Single(), "", "", 0, 10, HighScoreTable.TableType.WordFinderScore5Min);
+		var table = Harness.SavedTable("wfs5", HighScoreTable.TableType.WordFinderScore5Min);
 		Assert.Equal(w.points, table.entries[0].val);
 	}
 
