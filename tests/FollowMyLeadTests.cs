@@ -28,6 +28,10 @@ public class FollowMyLeadTests {
 		Harness.Until(r, () => Presented(fml) != next && !fml.colliderBlocker.gameObject.active, 20, "word after the pass");
 		Assert.True(next.passed);
 		Assert.Equal(System.Math.Max(0, w.points - next.points).ToString(), fml.scoreST.Text);
+
+		foreach (Wheel wheel in fml.boardRef.wheelScripts) wheel.SetLocked(true, true);   // whizz with every wheel locked turns none, and play goes on
+		r.Execute("press WhizzPress");
+		Harness.Until(r, () => !fml.inAWhizz && !fml.colliderBlocker.gameObject.active, 5, "play after a whizz of no wheels");
 	}
 
 	[Fact]

@@ -43,4 +43,47 @@ public class TimeChallengeTests {
 		var table = Harness.SavedTable("tcs5", HighScoreTable.TableType.TimeChallengeScore5Min);
 		Assert.Equal(("ANNA", w.points), (table.entries[0].strName, table.entries[0].val));
 	}
+
+	static void Run(System.Action update, float seconds) { for (int i = 0; i < (int)System.Math.Round(seconds * 30); i++) update(); }
+
+	[Fact]
+	public void TheStopwatchTimersAndScoreCounterStartAndEndWhereTheyAreSet() {
+		SpriteText st = new GameObject("st").AddComponent<SpriteText>();
+		uint finishedAt = 0;
+		var up = new StopWatchDisplay();   // a count-up from one minute to three finishes at three
+		up.Setup(st, StopWatchDisplay.WATCH_TYPE.COUNT_UP, 1f, 3f, () => finishedAt = up.GetCurrentTimeSeconds());
+		up.Start();
+		Run(up.OIUpdate, 125);
+		Assert.Equal(180u, finishedAt);
+
+		var down = new StopWatchDisplay();   // a reset countdown shows its full time again
+		down.Setup(st, StopWatchDisplay.WATCH_TYPE.COUNT_DOWN, 5f, 0f, null);
+		down.Start();
+		Run(down.OIUpdate, 10);
+		down.Reset(false);
+		Assert.Equal(("05:00", true), (st.Text, down.TimeStillLeft()));
+
+		var flash = new StopWatchDisplayEx(new GameObject("sound").AddComponent<AudioSource>());   // a new run does not flash from its start
+		flash.Setup(st, StopWatchDisplay.WATCH_TYPE.COUNT_DOWN, 1f, 0f, null);
+		flash.SetupFlash(29, 0.2f);
+		flash.Start();
+		Run(flash.OIUpdate, 35);
+		flash.StopTimer();
+		flash.Setup(st, StopWatchDisplay.WATCH_TYPE.COUNT_DOWN, 1f, 0f, null);
+		flash.SetupFlash(29, 0.2f);
+		flash.Start();
+		bool hidden = false;
+		Run(() => { flash.OIUpdate(); hidden |= st.IsHidden(); }, 1);
+		Assert.False(hidden);
+
+		var timer = new OITimer();   // a zero period is raised to the shortest, so an update ends
+		timer.Setup(1f, true, -1, null);
+		timer.Reset(false, 0f);
+		Assert.True(System.Threading.Tasks.Task.Run(timer.OIUpdate).Wait(2000));
+
+		var counter = new OICounter(st);   // a count shows its start value at once
+		counter.SetCurrentValue(5, true);
+		counter.SetUpIntervalCount(10, 20, 1f, 0.05f);
+		Assert.Equal("10", st.Text);
+	}
 }

@@ -1220,8 +1220,8 @@ public class FollowMyLeadController : BaseGameModeController
 		if ( numWheelsToSpin == 0 )
 		{
 			// If every wheel is locked, no callback will ever arrive, so the callback is called
-			// once directly. This takes the count from 0 to -1, so the "all stopped" branch below
-			// does not run and inAWhizz stays true.
+			// once directly, as for one wheel, so the "all stopped" branch below re-enables input.
+			numWheelsToSpin = 1;
 			FMLWheelWizzFinished();
 		}		
 	}

@@ -121,6 +121,7 @@ public class OICounter
 	public void SetUpDurationCount(float startVal, float destVal, float timeVal, float secondsPerStep, AudioSource tickAS, AudioSource finishAS, AudioSource durationLoopAS)
 	{
 		this.prevCurrentVal = (int)startVal;
+		this.iCurrentVal = this.prevCurrentVal;
 		this.currentVal = startVal;
 		this.destVal = destVal;
 		this.timeAccum = 0f;
@@ -152,6 +153,7 @@ public class OICounter
 	public void SetUpIntervalCount(float startVal, float destVal, float countStep, float timeVal, AudioSource tickAS = null, AudioSource finishAS = null, AudioSource durationLoopAS = null)
 	{
 		this.prevCurrentVal = (int)startVal;
+		this.iCurrentVal = this.prevCurrentVal;
 		this.currentVal = startVal;
 		this.destVal = destVal;
 		this.timeAccum = 0f;

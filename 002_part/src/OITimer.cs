@@ -63,7 +63,9 @@ public class OITimer
 
 	public void Reset (bool paused, float newSeconds)
 	{
-		// Bypasses the minimum-period floor applied in Setup.
+		if (newSeconds <= MIN_RESOLUTION) {
+			newSeconds = MIN_RESOLUTION;
+		}
 		this.timeLimitSec = newSeconds;
 		this.Reset (paused);
 	}

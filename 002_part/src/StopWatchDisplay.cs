@@ -65,8 +65,9 @@ public class StopWatchDisplay
 		if (type == StopWatchDisplay.WATCH_TYPE.COUNT_UP)
 		{
 			this.currentTimeSeconds = this.startTimeSeconds;
-			// Unsigned arithmetic: an end before the start wraps around instead of going negative.
-			this.amountTimeSeconds = this.endTimeSeconds - this.startTimeSeconds;
+			// currentTimeSeconds runs from the start to the end here, so the end is what it is
+			// checked against.
+			this.amountTimeSeconds = this.endTimeSeconds;
 		}
 		else
 		{
@@ -109,7 +110,7 @@ public class StopWatchDisplay
 	public void Reset(bool pause)
 	{
 		this.timer.Reset(pause);
-		this.currentTimeSeconds = this.startTimeSeconds;
+		this.currentTimeSeconds = (this.watchType == StopWatchDisplay.WATCH_TYPE.COUNT_UP) ? this.startTimeSeconds : 0u;
 		this.active = !pause;
 		this.UpdateDisplay();
 	}

@@ -30,6 +30,7 @@ public class StopWatchDisplayEx : StopWatchDisplay
 		this.timer.repeatFunction = new OITimer.TimerRepeatDelegate(this.SecondTickCallbackEx);
 		this.timerFlash.Setup(flashSpeed, false, -1, new OITimer.TimerRepeatDelegate(this.FlashCallBack), new OITimer.TimerFinishedDelegate(this.FlashFinishedCallBack));
 		this.startFlashSeconds = this.amountTimeSeconds - secondsStartFlash;
+		this.flashingPhase = false;
 	}
 
 	public void OIUpdate()
