@@ -26,6 +26,17 @@ public class SocialNetworkingEventListener : MonoBehaviour
     }
 
 
+    void OnDestroy()
+    {
+        // Stop listening, so the static events keep no handlers of a destroyed listener
+        SocialNetworkingManager.facebookLogin -= facebookLogin;
+        SocialNetworkingManager.facebookLoginFailed -= facebookLoginFailed;
+        SocialNetworkingManager.facebookDidLogoutEvent -= facebookDidLogoutEvent;
+        SocialNetworkingManager.facebookReceivedUsername -= facebookReceivedUsername;
+        SocialNetworkingManager.facebookUsernameRequestFailed -= facebookUsernameRequestFailed;
+    }
+
+
     #region Facebook Events
 
     /// <summary>
