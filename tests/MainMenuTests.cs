@@ -153,6 +153,10 @@ public class MainMenuTests {
 		Do(r, "key F");
 		Assert.True(Screen.fullScreen && SaveGame.playersFullScreenMode);
 		Assert.Equal(3, Player.Objects.First(o => o.name == "checkBoxRef").GetComponent<UIButton>().CurrentFrame);
+		var prefix = (string)typeof(SaveGame).GetField("PLAYERS_PREFS_PREFIX", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
+		File.WriteAllBytes(Path.Combine(Harness.Saves, prefix + "BO"), new byte[] { 0 });   // BO plays windowed: switching to BO applies it
+		Do(r, "press NameChangeOptionButtonPressed", "wait 2", "press KeyPressedClear", "key B", "key O", "key Return", "wait 2");
+		Assert.False(Screen.fullScreen);
 		Do(r, "key LeftShift+Escape");
 		Assert.True(Player.HasQuit);
 	}

@@ -119,4 +119,16 @@ public class WordFinderTests {
 		Assert.Equal(first, b.GetCurrentString());
 		Assert.Equal(wheel4, Letters((4, 0), (4, 1), (4, 2), (4, 3), (4, 4), (4, 5)));
 	}
+
+	[Fact]
+	public void AOneLetterWordIsTypedThenFlashedAndTheEndOfTypingIsReported() {
+		SpriteText st = new GameObject("word").AddComponent<SpriteText>();
+		st.gameObject.AddComponent<MeshRenderer>();
+		bool typed = false, flashed = false;
+		var typer = new TypeOutSpriteText();
+		typer.SetupTypeOut(st, 0.2f, null, () => typed = true, 0.25f, 2, null, () => flashed = true);
+		typer.StartNewType("A");
+		for (float t = 0; t < 2; t += Time.deltaTime) typer.OIUpdate();
+		Assert.Equal(("A", true, true, false), (st.Text, typed, flashed, typer.isAnimating));
+	}
 }

@@ -461,10 +461,10 @@ public class Level
 			// Any read or parse failure, including a short or out-of-range block, is reported as
 			// one fatal data error.
 			Globals.FatalError("Data error");
+			return false;
 		}
 
 #region X Final stuff
-		// Runs after the catch too, so it must cope with a partly loaded level.
 		SetupPlayerDataForThisLevel(playersGame);
 		GenerateQuickAccessSuggestibleLists();
 

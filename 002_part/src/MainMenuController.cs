@@ -383,7 +383,7 @@ public class MainMenuController : MonoBehaviour {
 		largeDialogBoxRightPos = new Vector3(largeDialogBoxRightXPosition,pos.y,pos.z);
 		
 		statsPopupGO = statsPopupRef.transform.gameObject;
-		pos = prefPopupGO.transform.localPosition;
+		pos = statsPopupGO.transform.localPosition;
 		statsRightPos = new Vector3(9.2f,pos.y,pos.z);
 		statsMidPos = new Vector3(0.0f,pos.y,pos.z);
 		statsLeftPos = new Vector3(-9.2f,pos.y,pos.z);
@@ -1895,6 +1895,8 @@ public class MainMenuController : MonoBehaviour {
 	{
 		prefPopupRef.SetMusicVolume(SaveGame.playersMusicVolume);
 		prefPopupRef.SetSoundEffectsVolume(SaveGame.playersSFXVolume);
+		if(changeRes)
+			ResolutionController.SetFullScreen(SaveGame.playersFullScreenMode);
 	}
 	
 	private void QuitAfterAnimOff(EZAnimation anim)

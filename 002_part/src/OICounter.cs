@@ -131,6 +131,7 @@ public class OICounter
 		this.secPerStep = secondsPerStep;
 		this.step = (destVal - startVal) / (timeVal / this.secPerStep);
 		this.UpdateDisplay();
+		this.counting = false;
 		if (startVal != destVal)
 		{
 			this.counting = true;
@@ -171,6 +172,7 @@ public class OICounter
 		this.step = countStep;
 		this.secPerStep = timeVal;
 		this.UpdateDisplay();
+		this.counting = false;
 		if (startVal != destVal)
 		{
 			this.counting = true;

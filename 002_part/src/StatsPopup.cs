@@ -1465,7 +1465,7 @@ public class StatsPopup : MonoBehaviour
     this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder15mins][5] = new Rating(5, int.MaxValue, this.rateText[5], 4);
     
     this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins] = new Rating[rateText.Length];
-    this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins][0] = new Rating(0, -40, this.rateText[0], -1);
+    this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins][0] = new Rating(0, 10, this.rateText[0], -1);
     this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins][1] = new Rating(1, 200, this.rateText[1], 0);
     this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins][2] = new Rating(2, 380, this.rateText[2], 1);
     this.ratingLUT[(int)BaseGameModeController.DetailedGameMode.WordFinder30mins][3] = new Rating(3, 500, this.rateText[3], 2);

@@ -41,8 +41,9 @@ public class TypeOutSpriteText
 	}
 
 	/// <summary>
-	/// typeSpeed is seconds per letter. repeatFunction and finishedFunction are passed on from the
-	/// flasher, not from the typing timer.
+	/// typeSpeed is seconds per letter. animFinishedFunction is called once the last letter is
+	/// typed. repeatFunction and finishedFunction are passed on from the flasher, not from the typing
+	/// timer.
 	/// </summary>
 	public void SetupTypeOut(SpriteText spriteText, float typeSpeed, TypeOutSpriteText.CharacterTypedDelegate typedFunction, TypeOutSpriteText.TypedAnimFinishedDelegate animFinishedFunction, float flashRateSeconds, int numFlashes, OITimer.TimerRepeatDelegate repeatFunction, OITimer.TimerFinishedDelegate finishedFunction)
 	{
@@ -86,7 +87,8 @@ public class TypeOutSpriteText
 
 	private void TypeRepeat(int count)
 	{
-		this.lettersVisisble++;
+		// A one-letter word is whole from the start, so no tick goes past its length.
+		this.lettersVisisble = System.Math.Min(this.lettersVisisble + 1, this.currentWord.Length);
 		this.ShowWord(this.lettersVisisble);
 		// On the last letter typing pauses and flashing begins. isAnimating stays true until the
 		// flasher finishes.
@@ -98,6 +100,10 @@ public class TypeOutSpriteText
 		if (this.typedFunction != null)
 		{
 			this.typedFunction(count);
+		}
+		if (this.lettersVisisble == this.currentWord.Length && this.animFinishedFunction != null)
+		{
+			this.animFinishedFunction();
 		}
 	}
 
