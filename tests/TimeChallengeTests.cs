@@ -44,7 +44,7 @@ public class TimeChallengeTests {
 		Assert.Equal(("ANNA", w.points), (table.entries[0].strName, table.entries[0].val));
 	}
 
-	static void Run(System.Action update, float seconds) { for (float t = 0; t < seconds; t += Time.deltaTime) update(); }
+	internal static void Run(System.Action update, float seconds) { for (float t = 0; t < seconds; t += Time.deltaTime) update(); }
 
 	[Fact]
 	public void TheStopwatchTimersAndScoreCounterStartAndEndWhereTheyAreSet() {

@@ -128,7 +128,7 @@ public class WordFinderTests {
 		var typer = new TypeOutSpriteText();
 		typer.SetupTypeOut(st, 0.2f, null, () => typed = true, 0.25f, 2, null, () => flashed = true);
 		typer.StartNewType("A");
-		for (float t = 0; t < 2; t += Time.deltaTime) typer.OIUpdate();
+		TimeChallengeTests.Run(typer.OIUpdate, 2);
 		Assert.Equal(("A", true, true, false), (st.Text, typed, flashed, typer.isAnimating));
 	}
 }
