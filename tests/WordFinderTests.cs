@@ -1,4 +1,4 @@
-// Word Finder (issue 7): the board and Word Finder from the start.
+// Word Finder: the board and Word Finder from the start.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
