@@ -27,15 +27,15 @@ public class OIFPS : MonoBehaviour
 			this.FPS = this.frameCount / this.cummTime;
 			this.frameCount = 0u;
 			this.cummTime = 0f;
-			this.FPS = (float)((int)(this.FPS * 10f)) / 10f;
-			string text = "FPS:" + this.FPS;
+			this.FPS = (int)(this.FPS * 10f) / 10f;
+			string fpsText = "FPS:" + this.FPS;
 			if (this.printToLog)
 			{
-				Debug.Log(text);
+				Debug.Log(fpsText);
 			}
 			if (this.onScreenDisplay != null)
 			{
-				this.onScreenDisplay.Text = text;
+				this.onScreenDisplay.Text = fpsText;
 			}
 		}
 	}

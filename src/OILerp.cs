@@ -52,14 +52,14 @@ public class OILerp
 
 	public bool CheckFinished()
 	{
-		bool flag = this.progress >= 1f;
+		bool finished = this.progress >= 1f;
 		// The finished delegate is cleared after running so it fires only once per Setup.
-		if (flag && this.finishedDelegate != null)
+		if (finished && this.finishedDelegate != null)
 		{
 			this.finishedDelegate();
 			this.finishedDelegate = null;
 		}
-		return flag;
+		return finished;
 	}
 
 	public float OvershootAmount()

@@ -50,7 +50,7 @@ public class OINumberScrollControl : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = false;
+		bool valueChanged = false;
 		if (this.leftButtonDown)
 		{
 			this.timeCummulative += Time.deltaTime;
@@ -66,7 +66,7 @@ public class OINumberScrollControl : MonoBehaviour
 				}
 				this.numberHits++;
 				// Clamping at a limit leaves the value unchanged, so no sound or callback follows.
-				flag = (this.prevValue != this.currentValue);
+				valueChanged = (this.prevValue != this.currentValue);
 			}
 		}
 		else if (this.rightButtonDown)
@@ -81,10 +81,10 @@ public class OINumberScrollControl : MonoBehaviour
 					this.currentValue = this.upperLimit;
 				}
 				this.numberHits++;
-				flag = (this.prevValue != this.currentValue);
+				valueChanged = (this.prevValue != this.currentValue);
 			}
 		}
-		if (flag)
+		if (valueChanged)
 		{
 			this.numST.Text = this.currentValue.ToString();
 			if (this.valueChangeAS != null)

@@ -132,7 +132,7 @@ public class OIStringScrollControl : MonoBehaviour
 
 	private void Update ()
 	{
-		bool flag = false;
+		bool valueChanged = false;
 		if (this.leftButtonDown) {
 			this.timeCummulative += Time.deltaTime;
 			// Loops so a long frame fires every step it covers; at 0.01 s a 0.05 s frame gives 5
@@ -146,7 +146,7 @@ public class OIStringScrollControl : MonoBehaviour
 				this.numberHits++;
 				// Overwritten each pass, so only the last step decides; clamped steps at a limit
 				// raise no change.
-				flag = (this.prevValue != this.currentValue);
+				valueChanged = (this.prevValue != this.currentValue);
 			}
 		} else {
 			if (this.rightButtonDown) {
@@ -158,11 +158,11 @@ public class OIStringScrollControl : MonoBehaviour
 						this.currentValue = this.upperLimit;
 					}
 					this.numberHits++;
-					flag = (this.prevValue != this.currentValue);
+					valueChanged = (this.prevValue != this.currentValue);
 				}
 			}
 		}
-		if (flag) {
+		if (valueChanged) {
 			this.displayText.Text = this.stringOptions [this.currentValue];
 			if (this.valueChangeAS != null) {
 				this.valueChangeAS.Play ();

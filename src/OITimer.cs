@@ -36,8 +36,8 @@ public class OITimer
 	{
 		this.accumTimeSec = 0f;
 		this.finished = false;
-		if (seconds <= 0.016666668f) {
-			seconds = 0.016666668f;
+		if (seconds <= MIN_RESOLUTION) {
+			seconds = MIN_RESOLUTION;
 		}
 		this.timeLimitSec = seconds;
 		// Negative numRuns repeats forever; zero fires once then finishes, since countRepeat drops
@@ -124,21 +124,21 @@ public class OITimer
 	{
 		if (!this.finished && !this.paused) {
 			this.accumTimeSec += Time.deltaTime;
-			int num = 0;
+			int elapsedPeriods = 0;
 			while (this.accumTimeSec - this.timeLimitSec >= 0f) {
-				num++;
+				elapsedPeriods++;
 				this.accumTimeSec -= this.timeLimitSec;
 			}
-			if (num > 0) {
-				int num2;
+			if (elapsedPeriods > 0) {
+				int runsToFire;
 				if (this.repeatInfinitely) {
-					num2 = num;
+					runsToFire = elapsedPeriods;
 				} else {
 					// Capped so a long frame cannot fire past the run count; surplus time is kept
 					// in accumTimeSec.
-					num2 = ((num > this.countRepeat) ? this.countRepeat : num);
+					runsToFire = ((elapsedPeriods > this.countRepeat) ? this.countRepeat : elapsedPeriods);
 				}
-				for (int i = 0; i < num2; i++) {
+				for (int i = 0; i < runsToFire; i++) {
 					this.TimerRepeat ();
 				}
 			}

@@ -61,9 +61,8 @@ public class OIUtils
 	public static void DeleteAllFilesInDirectory (string folderPath)
 	{
 		string[] files = Directory.GetFiles (folderPath);
-		string[] array = files;
-		for (int i = 0; i < array.Length; i++) {
-			string path = array [i];
+		for (int i = 0; i < files.Length; i++) {
+			string path = files [i];
 			File.Delete (path);
 		}
 	}
@@ -73,47 +72,47 @@ public class OIUtils
 	/// </summary>
 	public static int GetIntDigitCount (int valueInt)
 	{
-		double num = (double)valueInt;
-		int num2 = 0;
-		if (num < 0.0) {
-			num = -num;
-			num2 = 1;
+		double magnitude = valueInt;
+		int signDigits = 0;
+		if (magnitude < 0.0) {
+			magnitude = -magnitude;
+			signDigits = 1;
 		}
-		if (num <= 9.0) {
-			return num2 + 1;
+		if (magnitude <= 9.0) {
+			return signDigits + 1;
 		}
-		if (num <= 99.0) {
-			return num2 + 2;
+		if (magnitude <= 99.0) {
+			return signDigits + 2;
 		}
-		if (num <= 999.0) {
-			return num2 + 3;
+		if (magnitude <= 999.0) {
+			return signDigits + 3;
 		}
-		if (num <= 9999.0) {
-			return num2 + 4;
+		if (magnitude <= 9999.0) {
+			return signDigits + 4;
 		}
-		if (num <= 99999.0) {
-			return num2 + 5;
+		if (magnitude <= 99999.0) {
+			return signDigits + 5;
 		}
-		if (num <= 999999.0) {
-			return num2 + 6;
+		if (magnitude <= 999999.0) {
+			return signDigits + 6;
 		}
-		if (num <= 9999999.0) {
-			return num2 + 7;
+		if (magnitude <= 9999999.0) {
+			return signDigits + 7;
 		}
-		if (num <= 99999999.0) {
-			return num2 + 8;
+		if (magnitude <= 99999999.0) {
+			return signDigits + 8;
 		}
-		if (num <= 999999999.0) {
-			return num2 + 9;
+		if (magnitude <= 999999999.0) {
+			return signDigits + 9;
 		}
-		return num2 + 10;
+		return signDigits + 10;
 	}
 
 	public static int GetDisplayPercentage (int total, int amount)
 	{
 		// amount * 100 is int math and can overflow before the conversion; total 0 gives an
 		// undefined cast.
-		return (int)((double)(amount * 100) / (double)total);
+		return (int)((double)(amount * 100) / total);
 	}
 
 	/// <summary>
@@ -122,37 +121,27 @@ public class OIUtils
 	public static string ConvertSecondsToStringTime (uint secs)
 	{
 		StringBuilder stringBuilder = new StringBuilder (20);
-		uint num = secs;
-		uint num2 = num / 86400u;
-		num -= num2 * 86400u;
-		uint num3 = num / 3600u;
-		num -= num3 * 3600u;
-		uint num4 = num / 60u;
-		num -= num4 * 60u;
-		string text = num.ToString ("D2");
-		string text2 = num4.ToString ("D2");
-		string text3 = num3.ToString ("D2");
-		if (num2 > 0u) {
-			if (num2 > 1u) {
-				stringBuilder.AppendFormat ("{0} days, {1}:{2}:{3}", new object[] {
-					num2,
-					text3,
-					text2,
-					text
-				});
+		uint remaining = secs;
+		uint days = remaining / 86400u;
+		remaining -= days * 86400u;
+		uint hours = remaining / 3600u;
+		remaining -= hours * 3600u;
+		uint minutes = remaining / 60u;
+		remaining -= minutes * 60u;
+		string secondsText = remaining.ToString ("D2");
+		string minutesText = minutes.ToString ("D2");
+		string hoursText = hours.ToString ("D2");
+		if (days > 0u) {
+			if (days > 1u) {
+				stringBuilder.AppendFormat ("{0} days, {1}:{2}:{3}", days, hoursText, minutesText, secondsText);
 			} else {
-				stringBuilder.AppendFormat ("{0} day, {1}:{2}:{3}", new object[] {
-					num2,
-					text3,
-					text2,
-					text
-				});
+				stringBuilder.AppendFormat ("{0} day, {1}:{2}:{3}", days, hoursText, minutesText, secondsText);
 			}
 		} else {
-			if (num3 > 0u) {
-				stringBuilder.AppendFormat ("{0}:{1}:{2}", text3, text2, text);
+			if (hours > 0u) {
+				stringBuilder.AppendFormat ("{0}:{1}:{2}", hoursText, minutesText, secondsText);
 			} else {
-				stringBuilder.AppendFormat ("{0}:{1}", text2, text);
+				stringBuilder.AppendFormat ("{0}:{1}", minutesText, secondsText);
 			}
 		}
 		return stringBuilder.ToString ();
@@ -170,9 +159,9 @@ public class OIUtils
 	{
 		for (int i = arr.Length - 1; i > 0; i--) {
 			int randomNumber = OIUtils.GetRandomNumber (0, i);
-			int num = arr [i];
+			int temp = arr [i];
 			arr [i] = arr [randomNumber];
-			arr [randomNumber] = num;
+			arr [randomNumber] = temp;
 		}
 	}
 }

@@ -128,22 +128,22 @@ public class StopWatchDisplay
 	private void UpdateDisplay(uint secondsTotal)
 	{
 		this.displaySB.Length = 0;
-		uint num = secondsTotal / 60u;
-		uint num2 = secondsTotal / 3600u;
-		uint num3 = secondsTotal / 86400u;
-		num %= 60u;
-		num2 %= 24u;
-		if (num2 == 0u && num3 == 0u)
+		uint minutes = secondsTotal / 60u;
+		uint hours = secondsTotal / 3600u;
+		uint days = secondsTotal / 86400u;
+		minutes %= 60u;
+		hours %= 24u;
+		if (hours == 0u && days == 0u)
 		{
-			this.displaySB.AppendFormat("{0:00}:{1:00}", num, secondsTotal % 60u);
+			this.displaySB.AppendFormat(formatStringColon, minutes, secondsTotal % 60u);
 		}
 		else if ((secondsTotal & 1u) == 0u)
 		{
-			this.displaySB.AppendFormat("{0:00}:{1:00}", num2, num);
+			this.displaySB.AppendFormat(formatStringColon, hours, minutes);
 		}
 		else
 		{
-			this.displaySB.AppendFormat("{0:00} {1:00}", num2, num);
+			this.displaySB.AppendFormat(formatString, hours, minutes);
 		}
 		this.display.Text = this.displaySB.ToString();
 	}

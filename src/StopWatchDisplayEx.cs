@@ -86,11 +86,11 @@ public class StopWatchDisplayEx : StopWatchDisplay
 	/// </summary>
 	private void FlashCallBack(int count)
 	{
-		bool flag = this.display.IsHidden();
-		if (flag)
+		bool wasHidden = this.display.IsHidden();
+		if (wasHidden)
 		{
 			this.flashOnSound.Play();
 		}
-		this.display.Hide(!flag);
+		this.display.Hide(!wasHidden);
 	}
 }
