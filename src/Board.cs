@@ -491,7 +491,7 @@ public class Board : MonoBehaviour
 	public bool LetterIsInSelectedAndPreviousIsRiveted (WordData word, int index)
 	{
 		// Check first segment is on a riveted wheel, and therefore riveted
-		Segment testSeg = wheelScripts[word.wheelIDS [index]].GetSegAccountingForWheelPos (word.segIDS [index], (int)word.wheelPositions[word.wheelIDS [index]]);
+		Segment testSeg = wheelScripts[word.wheelIDS [index]].GetSegAccountingForWheelPos (word.segIDS [index], word.wheelPositions[word.wheelIDS [index]]);
 		int currentSegPos = GetSegPosInWord(testSeg);
 		if (currentSegPos > 0 && currentWordSegs[currentSegPos - 1].riveted) {
 			return true;
@@ -578,13 +578,13 @@ public class Board : MonoBehaviour
 
 		// Reason codes from Level.CheckWord: 3 accepted, 1 unknown word, 2 already found; only
 		// acceptance clears the word.
-		if (reason == 3) {
+		if (reason == Level.SUBMIT_STATE_WORD_SUBMITTED) {
 			// Accepted word
 			gameController.WordSubmitted(wordFound, currentWordSegs);
 			ClearWord ();
-		} else if (reason == 1) {
+		} else if (reason == Level.SUBMIT_STATE_WORD_NOT_FOUND) {
 			gameController.WordSubmitionFailedUnknownWord(wordToSubmit, currentWordSegs);
-		} else if (reason == 2) {
+		} else if (reason == Level.SUBMIT_STATE_WORD_ALREADY_SUBMITTED) {
 			gameController.WordSubmitionFailedRepeatedWord(wordToSubmit, currentWordSegs);
 		}
 
@@ -721,37 +721,37 @@ public class Board : MonoBehaviour
 		float theta = 0.5235987755982989f;
 		
 		// Mutable concrete stuff
-		float z_aboveCentre = (float)(hexSideLength * 0.5);
-		float z_belowCentre = -z_aboveCentre;
-		float x_rightOfCentre = Mathf.Sin (theta) * hexSideLength;
-		float x_leftOfCentre = -1 * x_rightOfCentre;
-		float y_z_off_middle = Mathf.Cos (theta) * hexSideLength;
+		float y_aboveCentre = (float)(hexSideLength * 0.5);
+		float y_belowCentre = -y_aboveCentre;
+		float y_tipAboveSide = Mathf.Sin (theta) * hexSideLength;
+		float y_tipBelowSide = -1 * y_tipAboveSide;
+		float x_off_middle = Mathf.Cos (theta) * hexSideLength;
 		
 		// Relative coords
-		float x = hexPositionOffset.z;
-		float y_middle = z_aboveCentre + x_rightOfCentre;
-		float y_middle_inverse = z_belowCentre + x_leftOfCentre;
-		float z_right = y_z_off_middle;
-		float z_left = (float)-z_right;
+		float z = hexPositionOffset.z;
+		float y_middle = y_aboveCentre + y_tipAboveSide;
+		float y_middle_inverse = y_belowCentre + y_tipBelowSide;
+		float x_right = x_off_middle;
+		float x_left = -x_right;
 		
 		// Absolute coords
-		float z_base = hexPositionOffset.x;
+		float x_base = hexPositionOffset.x;
 		float y_base = hexPositionOffset.y;
 
 		// Vertices run clockwise from the top point; CalculateHexDirections depends on this order.
-		hexVerts[0] = new Vector3 (z_base, y_base + y_middle, x);
-		hexVerts[1] = new Vector3 (z_base + z_right, y_base + z_aboveCentre, x);
-		hexVerts[2] = new Vector3 (z_base + z_right, y_base + z_belowCentre, x);
-		hexVerts[3] = new Vector3 (z_base, y_base + y_middle_inverse, x);
-		hexVerts[4] = new Vector3 (z_base + z_left, y_base + z_belowCentre, x);
-		hexVerts[5] = new Vector3 (z_base + z_left, y_base + z_aboveCentre, x);
+		hexVerts[0] = new Vector3 (x_base, y_base + y_middle, z);
+		hexVerts[1] = new Vector3 (x_base + x_right, y_base + y_aboveCentre, z);
+		hexVerts[2] = new Vector3 (x_base + x_right, y_base + y_belowCentre, z);
+		hexVerts[3] = new Vector3 (x_base, y_base + y_middle_inverse, z);
+		hexVerts[4] = new Vector3 (x_base + x_left, y_base + y_belowCentre, z);
+		hexVerts[5] = new Vector3 (x_base + x_left, y_base + y_aboveCentre, z);
 	}
 		
 	private void SetUpWheelsSegmentLinks ()
 	{
 				// Within a wheel, each linkage links to its neighbours 1 and 5 steps around,
 				// forming a ring of six.
-				for (int wheelID = 0; wheelID < 7; ++wheelID) {
+				for (int wheelID = 0; wheelID < NUM_WHEELS; ++wheelID) {
 						wheelScripts [wheelID].GetLinkage (0).ccwLink = wheelScripts [wheelID].GetLinkage (5);
 						wheelScripts [wheelID].GetLinkage (1).ccwLink = wheelScripts [wheelID].GetLinkage (0);
 						wheelScripts [wheelID].GetLinkage (2).ccwLink = wheelScripts [wheelID].GetLinkage (1);

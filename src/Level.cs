@@ -252,9 +252,9 @@ public class Level
 					{
 						boardData[w][segPos] = new byte[NUM_SEGMENTS];
 						int linkagePos = bufferPos;
-						for (int linkagePos2=0; linkagePos2<NUM_SEGMENTS; ++linkagePos2)
+						for (int letterIndex=0; letterIndex<NUM_SEGMENTS; ++letterIndex)
 						{
-							boardData[w][segPos][linkagePos++] = levelLetters[linkagePos2];
+							boardData[w][segPos][linkagePos++] = levelLetters[letterIndex];
 							if (linkagePos >= NUM_SEGMENTS)
 								linkagePos = 0;
 						}
@@ -282,7 +282,7 @@ public class Level
 				{
 					// optimisation. Use a buffer to store wheel letter colours of word
 					byte[] wheelColourBuffer	= new byte[NUM_WHEELS];
-					byte linkageNum;
+					byte jumpIndex;
 
 
 #region X Reset colour & set visited flag
@@ -320,7 +320,7 @@ public class Level
 
 					byte[] lettersPathOrig = new byte[wordLen];
 					byte[] wheelsPathOrig = new byte[wordLen];
-					byte[] wheelsPath2 = new byte[NUM_WHEELS];
+					byte[] wheelPositions = new byte[NUM_WHEELS];
 
 					// extract the jumps
 					byte jumpPos;
@@ -329,7 +329,7 @@ public class Level
 						jumpPos = UnpackByte(data, nextDataIndex, BITS_JUMP);
 						nextDataIndex += BITS_JUMP;
 						wheelsPath[jumpCount] = jumpPos;			// store in temp var so can be used to generate path to place letters in
-						wheelColourBuffer[(int)wheelsPath[jumpCount]] = 1;
+						wheelColourBuffer[wheelsPath[jumpCount]] = 1;
 						jumpDirs[jumpCount] = UnpackByte(data, nextDataIndex, BITS_JUMP_DIR);
 						nextDataIndex += BITS_JUMP_DIR;
 					}
@@ -342,8 +342,8 @@ public class Level
 
 					seg = startSeg;
 					wheel = startWheel;
-					linkageNum = 0;
-					int dir2 = dirStart;
+					jumpIndex = 0;
+					int direction = dirStart;
 					int nextJumpPos = 255;
 
 					// nextJumpPos is the segment on the current wheel that links to the next wheel
@@ -361,28 +361,28 @@ public class Level
 
 						if (seg == nextJumpPos)
 						{
-							dir2 = jumpDirs[linkageNum];
-							seg = jumpDestSegsLUT[wheelsPath[linkageNum]][wheel];
-							wheel = wheelsPath[linkageNum];
-							linkageNum++;
-							if (linkageNum < 7 && wheelsPath[linkageNum] != 255)
-								nextJumpPos = jumpDestSegsLUT[wheel][wheelsPath[linkageNum]];
+							direction = jumpDirs[jumpIndex];
+							seg = jumpDestSegsLUT[wheelsPath[jumpIndex]][wheel];
+							wheel = wheelsPath[jumpIndex];
+							jumpIndex++;
+							if (jumpIndex < MAX_NUM_JUMPS && wheelsPath[jumpIndex] != 255)
+								nextJumpPos = jumpDestSegsLUT[wheel][wheelsPath[jumpIndex]];
 							else
 								nextJumpPos = 255;
 						}
 						else
 						{
 							
-							if (dir2 == DIRECTION_CLOCKWISE)
+							if (direction == DIRECTION_CLOCKWISE)
 							{
 								// Segment indices wrap within 0..5 in both directions.
-								if (++seg >= 6)
-									seg -= 6;
+								if (++seg >= NUM_SEGMENTS)
+									seg -= NUM_SEGMENTS;
 							}
 							else
 							{
 								if (--seg < 0)
-									seg += 6;
+									seg += NUM_SEGMENTS;
 							}
 						}
 					}
@@ -402,14 +402,14 @@ public class Level
 						{
 							buffPos++;
 						}
-						wheelsPath2[buffPos] = UnpackByte(data, nextDataIndex, BITS_WHEEL);
+						wheelPositions[buffPos] = UnpackByte(data, nextDataIndex, BITS_WHEEL);
 						nextDataIndex += BITS_WHEEL;
 						buffPos++;
 					}
 
 					entry.segIDS = lettersPathOrig;
 					entry.wheelIDS = wheelsPathOrig;
-					entry.wheelPositions = wheelsPath2;
+					entry.wheelPositions = wheelPositions;
 
 					// build the word letters from the path
 					for (int cp=0; cp<wordLen; ++cp)
@@ -417,9 +417,9 @@ public class Level
 						int wheelID = wheelsPathOrig[cp];
 						// Letters are taken at the wheel position the word was recorded with, not
 						// the wheel's current rotation.
-						int linkageCode = boardData[wheelID][wheelsPath2[wheelID]][lettersPathOrig[cp]];
-						wordBuffer[cp] = (char)(linkageCode+(byte)'A');
-						entry.points += letterPoints[linkageCode];
+						int letterCode = boardData[wheelID][wheelPositions[wheelID]][lettersPathOrig[cp]];
+						wordBuffer[cp] = (char)(letterCode+'A');
+						entry.points += letterPoints[letterCode];
 					}
 					// In these two modes a word scores one point per letter instead of the letter
 					// point sum.
@@ -442,7 +442,7 @@ public class Level
 					// record num words and points without banned (for full level measurements and the like)
 					if (!entry.banned)
 					{
-						totalPointsNotBanned += (int)entry.points;
+						totalPointsNotBanned += entry.points;
 						numNonBannedWordsInALevel++;
 						numWordsOfLengthNotBanned[wordLen]++;
 					}
@@ -485,7 +485,7 @@ public class Level
 
 		// For game type 3 the stored resume indexes are replayed against levelWordDataIndexed, so
 		// they depend on the file's word order.
-		if (playersGame.gameType == 3)
+		if (playersGame.gameType == SaveGame.USER_WANTS_RESUME_LEVEL)
 		{
 			// stuff them in again - needed to know which words were added as suggestions.  AddWordAsSuggested should do both things - resetting the index.. but the resume indexes stay the same
 			int len = playersGame.resumeWordsSuggestedIndexes.Length;

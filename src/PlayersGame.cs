@@ -21,7 +21,7 @@ public class PlayersGame {
     public WordData[] wordsFoundRefs;
     public int numWordsSuggested;
     public WordData[] wordsSuggestedRefs;
-    public int[] savedWheelPos = new int[7];
+    public int[] savedWheelPos = new int[Board.NUM_WHEELS];
     public int[] resumeWordsFoundIndexes;
     public int[] resumeWordsSuggestedIndexes;
     public string playersName; // FOR HIGH SCORES FILE.

@@ -275,29 +275,29 @@ public class SaveGame
 		try {
 			using (BinaryWriter bWriter = new BinaryWriter(File.Open(playersSavePath, FileMode.Create)))
 			{
-				bWriter.Write(1);
-				bWriter.Write(1);
-				bWriter.Write((int)playersGame.levelNumber);
-				bWriter.Write((UInt32)playersGame.saveTime);
+				bWriter.Write(Globals.DATA_VERSION);
+				bWriter.Write(Globals.GAME_VERSION);
+				bWriter.Write(playersGame.levelNumber);
+				bWriter.Write(playersGame.saveTime);
 				// Exactly seven wheel positions are written, so savedWheelPos needs at least seven
 				// slots.
-				for (int i=0; i < 7; i++)
-					bWriter.Write((int)playersGame.savedWheelPos[i]);
+				for (int i=0; i < Board.NUM_WHEELS; i++)
+					bWriter.Write(playersGame.savedWheelPos[i]);
 				bWriter.Write((byte)(playersGame.revealUsed ?1:0));
-				bWriter.Write((int) playersGame.highestScoringWordPreRevealIndex);
-				bWriter.Write((int) playersGame.scorePreReveal);
-				bWriter.Write((int) playersGame.numWordsFoundPreReveal);
-				bWriter.Write((int) playersGame.totalLenAllWordsPreReveal);
-				bWriter.Write((int) playersGame.numWordsFound);
+				bWriter.Write(playersGame.highestScoringWordPreRevealIndex);
+				bWriter.Write(playersGame.scorePreReveal);
+				bWriter.Write(playersGame.numWordsFoundPreReveal);
+				bWriter.Write(playersGame.totalLenAllWordsPreReveal);
+				bWriter.Write(playersGame.numWordsFound);
 				// Each word list is written as a count followed by that many list indexes.
 				for (int i=0; i < playersGame.numWordsFound; i++)
-					bWriter.Write((int) playersGame.wordsFoundRefs[i].listIndex);
-				bWriter.Write((int) playersGame.numWordsSuggested);
+					bWriter.Write(playersGame.wordsFoundRefs[i].listIndex);
+				bWriter.Write(playersGame.numWordsSuggested);
 				for (int i=0; i < playersGame.numWordsSuggested; i++)
-					bWriter.Write((int) playersGame.wordsSuggestedRefs[i].listIndex);
+					bWriter.Write(playersGame.wordsSuggestedRefs[i].listIndex);
 				// Written length-prefixed by BinaryWriter.Write(string) and read back with
 				// ReadString.
-				bWriter.Write((string) playersGame.guidStr);
+				bWriter.Write(playersGame.guidStr);
 				
 			}
 		} catch (Exception) {
@@ -321,7 +321,7 @@ public class SaveGame
 				playersGame.gameVersionLoaded = bReader.ReadInt32();
 				playersGame.levelNumber = bReader.ReadInt32();
 				playersGame.saveTime = bReader.ReadUInt32();
-				for (int i=0; i < 7; i++)
+				for (int i=0; i < Board.NUM_WHEELS; i++)
 					playersGame.savedWheelPos[i] = bReader.ReadInt32();
 				playersGame.revealUsed						= (bReader.ReadByte() == 0 ?false:true);
 				playersGame.highestScoringWordPreRevealIndex= bReader.ReadInt32();
@@ -329,16 +329,16 @@ public class SaveGame
 				playersGame.numWordsFoundPreReveal			= bReader.ReadInt32();
 				playersGame.totalLenAllWordsPreReveal		= bReader.ReadInt32();
 
-				int num = bReader.ReadInt32();
-				playersGame.resumeWordsFoundIndexes = new int[num];
+				int count = bReader.ReadInt32();
+				playersGame.resumeWordsFoundIndexes = new int[count];
 
-				for (int i=0; i<num; i++)
+				for (int i=0; i<count; i++)
 					playersGame.resumeWordsFoundIndexes[i] = bReader.ReadInt32();
 
-				num = bReader.ReadInt32();
-				playersGame.resumeWordsSuggestedIndexes = new int[num];
+				count = bReader.ReadInt32();
+				playersGame.resumeWordsSuggestedIndexes = new int[count];
 
-				for (int i=0; i<num; i++)
+				for (int i=0; i<count; i++)
 					playersGame.resumeWordsSuggestedIndexes[i] = bReader.ReadInt32();
 				
 				playersGame.guidStr = bReader.ReadString();
@@ -400,15 +400,15 @@ public class SaveGame
 	/// </summary>
 	private static List<int> GetLevelsLeftToPlayFromFile(string fileNamePath)
 	{
-		List<int> list = new List<int>(1000);
+		List<int> list = new List<int>(Level.NUM_BOARDS);
 		
 		try {
 			using (BinaryReader bReader = new BinaryReader(File.Open(fileNamePath, FileMode.Open)))
 			{
 				int i = 0;
 				const int stride = 4;
-				int full = (int)bReader.BaseStream.Length;
-				while (i < full)
+				int fileLength = (int)bReader.BaseStream.Length;
+				while (i < fileLength)
 				{
 					list.Add(bReader.ReadInt32());
 					i += stride;
@@ -438,7 +438,7 @@ public class SaveGame
 	/// </summary>
 	private static List<int> GenerateRandomUnplayedList()
 	{
-		int count = 1000;
+		int count = Level.NUM_BOARDS;
 		List<int> list = new List<int>(count);
 		
 		for (int i=0; i<count; i++) 

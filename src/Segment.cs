@@ -39,7 +39,7 @@ public class Segment : MonoBehaviour
 
 		circleGO = base.transform.Find("Circle").gameObject;
 		circleButton = circleGO.GetComponent<UIButton>();
-		((AutoSpriteControlBase)circleButton).AddInputDelegate(SegmentInputDelegate);			// no need to remove on detarget as circle will be detargeted
+		circleButton.AddInputDelegate(SegmentInputDelegate);			// no need to remove on detarget as circle will be detargeted
 		circleButton.PlayAnim(0);
     } // end of Awake()
 

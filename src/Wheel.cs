@@ -192,14 +192,14 @@ public class Wheel : MonoBehaviour {
 	public void DragStart(Vector3 startPos, int segID ){
 		// The grab angle is stored relative to the current rotation so the wheel keeps its offset
 		// under the finger instead of jumping.
-		startDragWheelRotationNotRelative = CalculateDragRotation(wheelOrigScreenPos, (Vector2)startPos,true);
+		startDragWheelRotationNotRelative = CalculateDragRotation(wheelOrigScreenPos, startPos,true);
 		startDragWheelRotationAngle = OIUtils.ClampRotation(startDragWheelRotationNotRelative - currentWheelRotationAngle);
 	}
 	
 	public void DragProgress(Vector3 currentPos) {
 		if(wheelState == State.Parked){ // hit free rotation thresh?
 			float LargeAngleStart = startDragWheelRotationNotRelative;
-			float LargeAngleNow = OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, (Vector2)currentPos,true));
+			float LargeAngleNow = OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, currentPos,true));
 			// Angles within the threshold of 360 are shifted negative, e.g. 355 becomes -5.
 			while(LargeAngleStart+FREE_ROTATION_ACTIVE_ANGLE >=360){
 				LargeAngleStart-=360;
@@ -211,12 +211,12 @@ public class Wheel : MonoBehaviour {
 			// as small.
 			if(Mathf.Abs(Mathf.DeltaAngle(LargeAngleStart,LargeAngleNow))>=FREE_ROTATION_ACTIVE_ANGLE){ //hit free rotation sphere?
 				SetWheelState(State.FreeRotation);
-				currentWheelRotationAngle=OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, (Vector2)currentPos, false) - startDragWheelRotationAngle );
+				currentWheelRotationAngle=OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, currentPos, false) - startDragWheelRotationAngle );
 			}
 		}
 		
 		else if(wheelState == State.FreeRotation){
-			currentWheelRotationAngle = OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, (Vector2)currentPos, false) - startDragWheelRotationAngle );
+			currentWheelRotationAngle = OIUtils.ClampRotation(CalculateDragRotation(wheelOrigScreenPos, currentPos, false) - startDragWheelRotationAngle );
 		}
 	}
 	
@@ -523,13 +523,13 @@ public class Wheel : MonoBehaviour {
 	private float GetSnapDestAngle(float currentAngle){
 		// Rounds to the nearest 60 degrees, e.g. 95 gives 120 and 89 gives 60. An exact 30
 		// remainder rounds down.
-		int value = (int)(currentAngle/60f );
+		int wheelPos = (int)(currentAngle/60f );
 		float remainder = currentAngle%60f;
 		if(remainder>30f){
-			return (value+1)*60f;
+			return (wheelPos+1)*60f;
 		}
 		else{
-			return (value)*60f; 
+			return (wheelPos)*60f; 
 		}
 	}
 	
