@@ -115,7 +115,7 @@ public class BaseGameModeController : MonoBehaviour {
 		// With no "LoadingPS" object in the scene, sceneLoader stays null and scene changes fall
 		// back to an unblended load.
 		if (this.splashScreenGO != null) {
-			this.sceneLoader = this.splashScreenGO.GetComponent<SceneLoader>() as SceneLoader;
+			this.sceneLoader = this.splashScreenGO.GetComponent<SceneLoader>();
 		}
 	}
 	
@@ -196,7 +196,7 @@ public class BaseGameModeController : MonoBehaviour {
 	protected void RandomiseWheelPositions() {
 		
 		// Assumes the board has at least 7 wheel scripts; fewer throws an index error.
-		for (int i=0; i< 7; i++) {
+		for (int i=0; i< Board.NUM_WHEELS; i++) {
 			// Positions are set instantly (no animation, zero time) so the board starts already
 			// scrambled.
 			this.boardRef.wheelScripts[i].RotateToPosition( OIUtils.GetRandomNumber(0, 5), false, 0.0f, null );

@@ -218,7 +218,7 @@ public class BrainGameController : BaseGameModeController {
 	/// <summary>
 	/// Number of frames InitialFrame waits before the scene starts.
 	/// </summary>
-	private int InitialFrameGameWarmUp = 10;
+	private int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 	
 	/// <summary>
 	/// Set when a login was started on the player's behalf. The matching login event then finishes
@@ -368,7 +368,7 @@ public class BrainGameController : BaseGameModeController {
 		// Game type 3 is a resumed game. Its wheels go straight to their saved positions (duration
 		// 0) rather than being randomised. savedWheelPos must not be longer than
 		// boardRef.wheelScripts.
-		if(playersGame.gameType == 3) {
+		if(playersGame.gameType == SaveGame.USER_WANTS_RESUME_LEVEL) {
 			for(int i = 0; i < playersGame.savedWheelPos.Length; i++) {
 				boardRef.wheelScripts[i].RotateToPosition(playersGame.savedWheelPos[i], false, 0.0f, null);
 			}
@@ -420,11 +420,11 @@ public class BrainGameController : BaseGameModeController {
 	/// The parameter is the pause state: true when the app goes to the background. Saving on pause
 	/// happens only on iPad. Every device records the flag, which blocks new music.
 	/// </summary>
-	public void OnApplicationPause(bool focus) {//ONLY iPAD - when user navigates out off app, via home button or something, need to pause game.
+	public void OnApplicationPause(bool pauseStatus) {//ONLY iPAD - when user navigates out off app, via home button or something, need to pause game.
 		if(Globals.isIpad) {
 			AllSave();
 		}
-		paused = focus;
+		paused = pauseStatus;
 	}
 	#endregion OnApplicationPause
 	
@@ -614,12 +614,12 @@ public class BrainGameController : BaseGameModeController {
 		}
 	}	
 	public override void WordSubmitionFailedUnknownWord(string wordStr, Segment[] wordSegList){
-		// -99998 and -99999 are different values, so the points animation can tell an unknown word
-		// from a repeated one. Both anchor to the last letter's segment.
-		pointsAwardController.StartNewSingleGFxAnimation(-99998, wordStr, wordSegList[wordStr.Length-1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0.0f)));
+		// WORD_UNKNWON and WORD_ALREADY_SUBMITTED are different values, so the points animation can
+		// tell an unknown word from a repeated one. Both anchor to the last letter's segment.
+		pointsAwardController.StartNewSingleGFxAnimation(PointsAwardController.WORD_UNKNWON, wordStr, wordSegList[wordStr.Length-1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0.0f)));
 	}
 	public override void WordSubmitionFailedRepeatedWord(string wordStr, Segment[] wordSegList) {
-		pointsAwardController.StartNewSingleGFxAnimation(-99999, wordStr, wordSegList[wordStr.Length-1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0.0f)));
+		pointsAwardController.StartNewSingleGFxAnimation(PointsAwardController.WORD_ALREADY_SUBMITTED, wordStr, wordSegList[wordStr.Length-1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0.0f)));
 	}
 	#endregion
 	
@@ -672,13 +672,13 @@ public class BrainGameController : BaseGameModeController {
 		// Mode 0 loads editor level 1, mode 3 resumes a save, and mode 1 picks the next random
 		// level. Any other value loads nothing here.
 		switch(SaveGame.loadLevelMode) {
-			case 0:
+			case SaveGame.USER_WANTS_UNKNOWN:
 				EditorLoadLevel(1);
 				break;
-			case 3:
+			case SaveGame.USER_WANTS_RESUME_LEVEL:
 				SetupAResumeLevel();
 				break;
-			case 1:
+			case SaveGame.USER_WANTS_RANDOM_LEVEL:
 				SetupARandomLevel();
 				break;
 		}
@@ -719,7 +719,7 @@ public class BrainGameController : BaseGameModeController {
 		}
 		if(resumeLevelSetupBool == false) {
 			BlankDisplays();
-			SaveGame.loadLevelMode = 1;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 			playersGame = new PlayersGame(SaveGame.GetPlayersName(), SaveGame.loadLevelMode);
 			SetupARandomLevel();
 		}
@@ -1005,7 +1005,7 @@ public class BrainGameController : BaseGameModeController {
 	
 	//Dialog Box - New Level
 	private void DialogOffReleoadRandomLevel(EZAnimation anim) {
-		SaveGame.loadLevelMode = 1;
+		SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 		ReloadLevel();
 	}
 	
@@ -1098,8 +1098,8 @@ public class BrainGameController : BaseGameModeController {
 	}	
 	public override void SingleWheelFinishedWhizzing() { //boardRef.WhizzWheels --> call back from board controller.
 		WheelSpinStopSound(wheelWhizCounter);
-		// 7 is the wheel count. It must match the board's wheels and the loop in SavePlayersGame.
-		if(++wheelWhizCounter == 7) {
+		// Every wheel has reported once the count reaches Board.NUM_WHEELS.
+		if(++wheelWhizCounter == Board.NUM_WHEELS) {
 			inAWhizz = false;
 			SetGameInteractionStatus(true);
 		}
@@ -1373,7 +1373,7 @@ public class BrainGameController : BaseGameModeController {
 		// An unfinished level saves wheel positions and time for resuming. A completed level
 		// deletes the save, so it is not offered for resume.
 		if(playersGame.numWordsFound < level.numNonBannedWordsInALevel) {
-			for(int i = 0; i < 7; i++) {
+			for(int i = 0; i < Board.NUM_WHEELS; i++) {
 				playersGame.savedWheelPos[i] = boardRef.wheelScripts[i].GetWheelPosition();
 			}
 			playersGame.saveTime = stopWatch.GetCurrentTimeSeconds();

@@ -29,7 +29,7 @@ public class FMLControls
 	private int numLeftToShowPass;
 	private OITimer autoShowTimer;
 	
-	private bool[] internalLocked = new bool[7];
+	private bool[] internalLocked = new bool[Board.NUM_WHEELS];
 
 	public FMLControls ()
 	{
@@ -86,7 +86,7 @@ public class FMLControls
 		
 		// wordLen must be below 16. Even when this is 0, one letter is still shown, because the
 		// count is decremented after showing.
-		numLeftToShow = initalNumberRevealed[(int)word.wordLen];
+		numLeftToShow = initalNumberRevealed[word.wordLen];
 		SpinWheelBeforeRivet();
 	}	
 	
@@ -94,7 +94,7 @@ public class FMLControls
 	{
 		rivetMode = false;
 		board.ClearWordRiveted(false);
-		numLeftToShowPass = word.wordLen - initalNumberRevealed[(int)word.wordLen];
+		numLeftToShowPass = word.wordLen - initalNumberRevealed[word.wordLen];
 		SpinWheelBeforeRivet();
 	}	
 	

@@ -189,7 +189,7 @@ public class FollowMyLeadController : BaseGameModeController
 	
 	private int numWheelsToSpin;
 	
-	private int InitialFrameGameWarmUp = 10;
+	private int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 	
 	private bool showGameCentreOnReLogIn;
 	private bool showFacebookRelogin;
@@ -360,12 +360,12 @@ public class FollowMyLeadController : BaseGameModeController
 		AllSave();
 	}
 	
-	public void OnApplicationPause( bool focus )									// called on iPad when the iPad needs to be shut down urgently (eg. after it has recived phone call) so you need to store the data instead of on app quit
+	public void OnApplicationPause( bool pauseStatus )									// called on iPad when the iPad needs to be shut down urgently (eg. after it has recived phone call) so you need to store the data instead of on app quit
 	{
 		// State is saved on pause only on iPad, and paused follows the flag so music restarts are
 		// held off.
 		if ( Globals.isIpad ) { AllSave(); }
-		paused = focus;
+		paused = pauseStatus;
 	}
 
 	/// <summary>
@@ -538,10 +538,10 @@ public class FollowMyLeadController : BaseGameModeController
 	public override void WordSubmitted( WordData word, Segment[] wordSegList )
 	{
 		word.submitted = true;
-		bool wordAllowedAsScoreMightBeInFoundAlready;
+		bool isTopScoringWord;
 		
 		//first try to add the word to the list of words found in the playersGame - This object is mainly here to assist with any persistance that may be needed
-			playersGame.AddWordFound( word, out wordAllowedAsScoreMightBeInFoundAlready );
+			playersGame.AddWordFound( word, out isTopScoringWord );
 
 			statsPopupRef.SubmitWord( word );
 
@@ -554,7 +554,7 @@ public class FollowMyLeadController : BaseGameModeController
 			// hold at least word.wordLen segments.
 			pointsAwardController.StartNewAnimation( word.points, word.word, wordSegList[word.wordLen - 1].transform.TransformPoint( new Vector3( 0f, 0.6f, 0f ) ) );
 			
-			if ( wordAllowedAsScoreMightBeInFoundAlready )
+			if ( isTopScoringWord )
 			{
 				topScoringWordST.Text = word.word;
 			}
@@ -688,13 +688,13 @@ public class FollowMyLeadController : BaseGameModeController
 	{
 		switch ( SaveGame.loadLevelMode )
 		{
-			case 0: 
+			case SaveGame.USER_WANTS_UNKNOWN: 
 				// Mode 0 loads a fixed level with a 5-minute limit. Other modes leave level
 				// unloaded before GetLongestWordLength runs.
 				EditorLoadLevel( 501 );
 				break;
 
-			case 1:
+			case SaveGame.USER_WANTS_RANDOM_LEVEL:
 				SetupARandomLevel();
 				break;
 		}
@@ -777,8 +777,7 @@ public class FollowMyLeadController : BaseGameModeController
 			CountdownLowSound();
 		}
 		
-		Vector3 tvect = countdownPositions[frameNum];
-		countdownDisplayGO.transform.localPosition = tvect;
+		countdownDisplayGO.transform.localPosition = countdownPositions[frameNum];
 		countdownDisplay.SetCurFrame( frameNum );
 	}
 	
@@ -1164,23 +1163,23 @@ public class FollowMyLeadController : BaseGameModeController
 		// show their own failure animation. Any other value does nothing.
 		int checkCondition = boardRef.CheckWordValidityFML( currentWordToFind, ref wordDataToCheck );
 		
-		if ( checkCondition == 3 )
+		if ( checkCondition == Level.SUBMIT_STATE_WORD_SUBMITTED )
 		{
 			WordSubmitted( wordDataToCheck, boardRef.GetCurrentWordSegs() );
 		}
-		else if ( checkCondition == 2 )
+		else if ( checkCondition == Level.SUBMIT_STATE_WORD_ALREADY_SUBMITTED )
 		{
 			// The large negative values are passed as points to select a failure graphic rather
 			// than a score.
-			pointsAwardController.StartNewSingleGFxAnimation( -99999, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
+			pointsAwardController.StartNewSingleGFxAnimation( PointsAwardController.WORD_ALREADY_SUBMITTED, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
 		}
-		else if ( checkCondition == 4 )
+		else if ( checkCondition == Level.SUBMIT_STATE_WORD_INCORRECT_LEN )
 		{
-			pointsAwardController.StartNewSingleGFxAnimation( -99996, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
+			pointsAwardController.StartNewSingleGFxAnimation( PointsAwardController.WORD_WRONG_LENGTH, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
 		}
-		else if ( checkCondition == 1 )
+		else if ( checkCondition == Level.SUBMIT_STATE_WORD_NOT_FOUND )
 		{
-			pointsAwardController.StartNewSingleGFxAnimation( -99998, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
+			pointsAwardController.StartNewSingleGFxAnimation( PointsAwardController.WORD_UNKNWON, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint( new Vector3( -0.6f, 0.6f, 0f ) ) );
 		}
 	}
 	
@@ -1207,7 +1206,7 @@ public class FollowMyLeadController : BaseGameModeController
 		//now switch on all wheels in play and run the sound every time one stops & listens for when noe stops !!!
 		numWheelsToSpin = 0;
 		// Seven wheels are assumed, so boardRef.wheelScripts must hold at least 7 entries.
-		for( int i = 0; i < 7; i++ )
+		for( int i = 0; i < Board.NUM_WHEELS; i++ )
 		{
 			if ( ! boardRef.wheelScripts[ i ].locked )
 			{

@@ -32,7 +32,7 @@ public class PointsAward : MonoBehaviour
 		for (int i=0; i<characterPSs.Length; ++i)
 		{
 			characterPSs[i].Anchor = SpriteRoot.ANCHOR_METHOD.UPPER_LEFT;
-			((AutoSpriteBase)characterPSs[i]).PlayAnim(0);
+			characterPSs[i].PlayAnim(0);
 			characterGOs[i] = characterPSs[i].transform.gameObject;
 		}
 
@@ -63,7 +63,7 @@ public class PointsAward : MonoBehaviour
 
 		characterGOs[0].active = true;
 		characterGOs[0].transform.localPosition = Vector3.zero;
-		((AutoSpriteBase)characterPSs[0]).SetCurFrame(frameNum);
+		characterPSs[0].SetCurFrame(frameNum);
 		currentNumChars = 1;
 	}
 
@@ -92,15 +92,15 @@ public class PointsAward : MonoBehaviour
 			// if the score is negative only show minus for the first char
 			if (score < 0 && i == 0)
 			{
-				((AutoSpriteBase)characterPSs[i]).SetCurFrame( minusGfxIndex );
+				characterPSs[i].SetCurFrame( minusGfxIndex );
 				widths[i] = 0.32f;					// we know it's .32f unless they change the graphic
 			}
 			else
 			{
 				// Subtracting 48 turns an ASCII digit into a frame index, so digit frames must sit
 				// at frames 0..9.
-				int charGfxIndex = (int)(pointsStrB[i]-48);
-				((AutoSpriteBase)characterPSs[i]).SetCurFrame( charGfxIndex );
+				int charGfxIndex = pointsStrB[i]-48;
+				characterPSs[i].SetCurFrame( charGfxIndex );
 				widths[i] = (charSizeArray[charGfxIndex].x);
 			}
 			totalWidth += widths[i];
@@ -109,7 +109,7 @@ public class PointsAward : MonoBehaviour
 		// show the points gfx
 		currentNumChars++;
 		characterGOs[i].active = true;
-		((AutoSpriteBase)characterPSs[i]).SetCurFrame( ptsGfxIndex );
+		characterPSs[i].SetCurFrame( ptsGfxIndex );
 		totalWidth += charSizeArray[ptsGfxIndex].x;
 		widths[i] = charSizeArray[ptsGfxIndex].x;
 
@@ -147,7 +147,7 @@ public class PointsAward : MonoBehaviour
 		// Only visible characters fade; each sprite's own fade-in completion starts its fade-out.
 		for (int i=0; i<currentNumChars; ++i)
 		{
-			((SpriteRoot)characterPSs[i]).SetColor(Color.clear);
+			characterPSs[i].SetColor(Color.clear);
 			FadeSprite.Do(characterPSs[i], EZAnimation.ANIM_MODE.To, Color.white,
 					new EZAnimation.Interpolator(EZAnimation.linear), fadeInTime, 0f, null,
 					new EZAnimation.CompletionDelegate(AnimationStartFadeOut));

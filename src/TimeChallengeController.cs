@@ -146,7 +146,7 @@ public class TimeChallengeController : BaseGameModeController
 		
 		//This is used for the warm up to allow all assets to start coming alive (in particular the stats callback) before the game's frame 
 		//logic gets involved
-		private int InitialFrameGameWarmUp = 10;
+		private int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 		
 		public enum State
 		{
@@ -317,14 +317,14 @@ public class TimeChallengeController : BaseGameModeController
 				AllSave();
 		}	
 		
-		public void OnApplicationPause(bool focus)
+		public void OnApplicationPause(bool pauseStatus)
 		{
 				// Saving on pause happens only on iPad; other devices save only on quit or when
 				// leaving the round.
 				if(Globals.isIpad)
 					AllSave();
 				// The flag is stored as passed; true means the app is paused.
-				paused = focus;
+				paused = pauseStatus;
 		}
 	
 		public void OnDisable() 
@@ -537,7 +537,7 @@ public class TimeChallengeController : BaseGameModeController
 		public override void WordSubmitionFailedUnknownWord(string wordStr, Segment[] wordSegList)
 		{
 				//No board feedback available, so do a quick bubble animaton and sound
-				pointsAwardController.StartNewSingleGFxAnimation(-99998, 
+				pointsAwardController.StartNewSingleGFxAnimation(PointsAwardController.WORD_UNKNWON, 
 		                                                  wordStr,
 		                                                 wordSegList[wordStr.Length - 1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0f)));
 		}
@@ -545,7 +545,7 @@ public class TimeChallengeController : BaseGameModeController
 		public override void WordSubmitionFailedRepeatedWord(string wordStr, Segment[] wordSegList)
 		{
 				//No board feedback available, so do a quick bubble animaton and sound
-				pointsAwardController.StartNewSingleGFxAnimation(-99999, 
+				pointsAwardController.StartNewSingleGFxAnimation(PointsAwardController.WORD_ALREADY_SUBMITTED, 
 		                                                  wordStr,
 		                                                 wordSegList[wordStr.Length - 1].transform.TransformPoint(new Vector3(-0.6f, 0.6f, 0f)));
 		}
@@ -665,10 +665,10 @@ public class TimeChallengeController : BaseGameModeController
 				// words.
 				switch(SaveGame.loadLevelMode)
 				{
-						case 0:
+						case SaveGame.USER_WANTS_UNKNOWN:
 							EditorLoadLevel(250);
 							break;
-						case 1:
+						case SaveGame.USER_WANTS_RANDOM_LEVEL:
 							SetupARandomLevel();	
 							break;
 						default:
@@ -1107,7 +1107,7 @@ public class TimeChallengeController : BaseGameModeController
 				WheelSpinStopSound(wheelWhizCounter);
 				// The board reports once per wheel; interaction comes back only after the seventh
 				// report, so this count must match the wheel count.
-				if(++wheelWhizCounter == 7)
+				if(++wheelWhizCounter == Board.NUM_WHEELS)
 				{
 					inAWhizz = false;
 					// Time may have run out during the spin, in which case input stays blocked.

@@ -233,7 +233,7 @@ public class WordFinderController : BaseGameModeController {
 	#endregion
 	
 	#region TEMP_GFX_INIT_FRAMES
-	private new int InitialFrameGameWarmUp = 10;
+	private new int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 	#endregion
 		
 	#region SCENE_VOIDS
@@ -394,7 +394,7 @@ public class WordFinderController : BaseGameModeController {
 		stopWatch = new StopWatchDisplayEx(stopwatchFlashOnAS);
 		// The time limit is passed as a float number of minutes. EditorLoadLevel sets it to 5
 		// before this line runs.
-		stopWatch.Setup(stopWatchST, StopWatchDisplay.WATCH_TYPE.COUNT_DOWN, (float)(playersGame.timeLimitMinutes), 0f, TimeUp);
+		stopWatch.Setup(stopWatchST, StopWatchDisplay.WATCH_TYPE.COUNT_DOWN, playersGame.timeLimitMinutes, 0f, TimeUp);
 		// The digits start flashing when 29 seconds remain, toggling every 0.2 s.
 		stopWatch.SetupFlash(29, 0.2f);	// 29 seconds remaining start flashing
 	}
@@ -430,12 +430,12 @@ public class WordFinderController : BaseGameModeController {
 		AllSave();
 	}
 
-	public void OnApplicationPause(bool focus) { // only works on mobile - even tho it's builtin monobehaivour function
+	public void OnApplicationPause(bool pauseStatus) { // only works on mobile - even tho it's builtin monobehaivour function
 		// pausing app
 		if(Globals.isIpad) {
 			AllSave();
 		}
-		paused = focus;
+		paused = pauseStatus;
 	}
 	#endregion
 	
@@ -603,10 +603,9 @@ public class WordFinderController : BaseGameModeController {
 		word.submitted = true;
 		
 		// get points and submit updates to game logic
-		bool levelCompleted;
-		// Only the out parameter is written here. Completion is decided below by AllWordsUsedUp
-		// instead.
-		playersGame.AddWordFound(word, out levelCompleted);
+		bool isTopScoringWord;
+		// The top-scoring flag is not used here. Completion is decided below by AllWordsUsedUp.
+		playersGame.AddWordFound(word, out isTopScoringWord);
 		
 		// submit the word to the crossword selct section - tho not needed for wf
 		statsPopupRef.SubmitWord(word);
@@ -710,12 +709,12 @@ public class WordFinderController : BaseGameModeController {
 	
 	private void SetupLevel() {
 		switch(SaveGame.loadLevelMode) {
-		case 0:
+		case SaveGame.USER_WANTS_UNKNOWN:
 			// Mode 0 loads level 500 with editor values. Mode 1 loads the next saved level, and
 			// any other value loads nothing.
 			EditorLoadLevel(500);
 			break;
-		case 1:
+		case SaveGame.USER_WANTS_RANDOM_LEVEL:
 			SetupARandomLevel();
 			break;
 		default:
@@ -1064,7 +1063,7 @@ public class WordFinderController : BaseGameModeController {
 		} else {
 			// Submitting a word that does not match shows only the point-award graphic at the last
 			// traced letter. No score is changed.
-			pointsAwardController.StartNewSingleGFxAnimation(-99997, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint(new Vector3(-0.6f, 0.6f, 0f)));
+			pointsAwardController.StartNewSingleGFxAnimation(PointsAwardController.WORD_DOESNT_MATCH, boardRef.GetCurrentString(), boardRef.GetLastSegsTransform().TransformPoint(new Vector3(-0.6f, 0.6f, 0f)));
 		}
 	}
 
@@ -1085,7 +1084,7 @@ public class WordFinderController : BaseGameModeController {
 		
 		// Seven completion callbacks are expected, one per wheel. Input is restored only after the
 		// seventh, and only if the clock has not run out meanwhile.
-		if (++wheelWhizCounter == 7) {
+		if (++wheelWhizCounter == Board.NUM_WHEELS) {
 			inAWhizz = false;
 			if (stopWatch.TimeStillLeft())
 				SetGameInteractionStatus(true);
@@ -1430,12 +1429,12 @@ public class WordFinderController : BaseGameModeController {
 	
 	public void SegClickSound(int wordLen) {	//0,0 - 1.95
 		// Pitch rises 0.03 per letter. For example, 1 letter gives 0.88 and 10 letters give 1.15.
-		segClickAS.pitch = 0.85f + (((float)(wordLen * 3)) / 100f);
+		segClickAS.pitch = 0.85f + ((wordLen * 3) / 100f);
 		segClickAS.Play();
 	}
 	
 	public void WordSubmittedSound(int wordLen) {//0,0 - 1.95
-		wordSubmittedAS.pitch = 0.85f + (((float)(wordLen * 3)) / 100f);
+		wordSubmittedAS.pitch = 0.85f + ((wordLen * 3) / 100f);
 		wordSubmittedAS.Play();
 		
 		// An extra sound plays when the word length equals the longest word in the level.
@@ -1449,7 +1448,7 @@ public class WordFinderController : BaseGameModeController {
 	
 	public void MenuSpinButtonSound() {	//0 - 0.3
 		// This adds a random pitch of 0 to 0.30 on top of 0.85.
-		menuSpinButtonAS.pitch = 0.85f + (((float)OIUtils.GetRandomNumber(0, 30)) / 100f);
+		menuSpinButtonAS.pitch = 0.85f + (OIUtils.GetRandomNumber(0, 30) / 100f);
 		menuSpinButtonAS.Play();
 	}
 	
@@ -1457,10 +1456,10 @@ public class WordFinderController : BaseGameModeController {
 		// Two sources alternate so that fast key sounds can overlap. If both are busy, the key
 		// sound is dropped.
 		if(!keyPressAS.isPlaying) {
-			keyPressAS.pitch = 0.85f + (((float)OIUtils.GetRandomNumber(0, 30)) / 100f);
+			keyPressAS.pitch = 0.85f + (OIUtils.GetRandomNumber(0, 30) / 100f);
 			keyPressAS.Play();
 		} else if(!keyPress2AS.isPlaying) {
-			keyPress2AS.pitch = 0.85f + (((float)OIUtils.GetRandomNumber(0, 30)) / 100f);
+			keyPress2AS.pitch = 0.85f + (OIUtils.GetRandomNumber(0, 30) / 100f);
 			keyPress2AS.Play();
 		}
 	}
