@@ -35,10 +35,10 @@ public class BackdropController : MonoBehaviour {
 				}
 			}
 			
-			var edit = trans.localEulerAngles;
-			edit.z = startAngle + addToAngle;
+			var angles = trans.localEulerAngles;
+			angles.z = startAngle + addToAngle;
 			
-			trans.localEulerAngles = edit;
+			trans.localEulerAngles = angles;
 		}
 	}
 }

@@ -153,17 +153,17 @@ public class BrandingController : MonoBehaviour
 			}
 		}
 
-		float baseX = 50.0f;
+		float baseZ = 50.0f;
 
 		for (int i=0; i < finalOrderList.Count; i++) {
 			GameObject go = externalImages[finalOrderList[i]].spriteGO;
 			Transform tra = go.transform;
 
-			tra.localPosition = new Vector3(tra.localPosition.x, tra.localPosition.y, baseX);
+			tra.localPosition = new Vector3(tra.localPosition.x, tra.localPosition.y, baseZ);
 
 			// Each later image gets a z 0.5 smaller than the one before (50, 49.5, 49 ...) so the
 			// images never share a depth.
-			baseX = baseX - 0.5f;
+			baseZ = baseZ - 0.5f;
 
 		}
 

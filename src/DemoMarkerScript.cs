@@ -20,7 +20,7 @@ public class DemoMarkerScript : MonoBehaviour
 
 		private void RemoveImage ()
 		{
-				FadeSprite.Do ((SpriteRoot)gameObject.GetComponent<PackedSprite> (), EZAnimation.ANIM_MODE.To, Color.clear, EZAnimation.linear, fadeOffTime, 0.0f, null, RemoveMe);
+				FadeSprite.Do (gameObject.GetComponent<PackedSprite> (), EZAnimation.ANIM_MODE.To, Color.clear, EZAnimation.linear, fadeOffTime, 0.0f, null, RemoveMe);
 		}
 		
 		/// <summary>

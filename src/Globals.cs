@@ -132,9 +132,9 @@ public class Globals
 	public static void OIQuit(){
 		 string prefs = System.Environment.GetEnvironmentVariable("HOME") + "/Library/Preferences/unity.Example Studio.Garrania.plist";	
 		// Resets stored screen settings to windowed 1024x768 for the next launch.
-		PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", (int)0);
-		PlayerPrefs.SetInt("Screenmanager Resolution Height",(int) 768);
-		PlayerPrefs.SetInt("Screenmanager Resolution Width", (int)1024);
+		PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", 0);
+		PlayerPrefs.SetInt("Screenmanager Resolution Height", 768);
+		PlayerPrefs.SetInt("Screenmanager Resolution Width", 1024);
 		try
 		{
 			System.IO.File.Open(prefs, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None);

@@ -260,7 +260,7 @@ public class HighScoreTable
 		try {
 			using (BinaryWriter bWriter = new BinaryWriter(File.Open(filePath, FileMode.Create)))
 			{
-				bWriter.Write((byte) HIGH_SCORE_VERSION_NUMBER);
+				bWriter.Write(HIGH_SCORE_VERSION_NUMBER);
 				bWriter.Write(entries.Length);
 				
 				for (int i=0; i<entries.Length; i++)

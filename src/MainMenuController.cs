@@ -253,7 +253,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 	private AlertType alertType = AlertType.Unknown;
 	
-	private int InitialFrameGameWarmUp = 10;
+	private int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 	//start section
 	private EZAnimation.CompletionDelegate FunctionAfterDialogAnimOut;
 	private EZAnimation.CompletionDelegate FunctionAfterOptionsAnimOut;
@@ -569,7 +569,7 @@ public class MainMenuController : MonoBehaviour {
 	/// One callback serves every Etcetera alert, so alertType must be set just before each alert is
 	/// shown. Unknown and GameCenterNotAvailableConfirmation do nothing on any button.
 	/// </summary>
-	private void WarningCallback( string str )
+	private void WarningCallback( string buttonText )
 	{
 		switch(alertType)
 		{
@@ -578,13 +578,13 @@ public class MainMenuController : MonoBehaviour {
 		case AlertType.LogoutFacebookConfirmation:
 			// Only the confirm button label logs out; any other button text, such as cancel, is
 			// ignored.
-			if(str.Equals(Globals.FB_LOGOUT_BUT_CONFIRM))
+			if(buttonText.Equals(Globals.FB_LOGOUT_BUT_CONFIRM))
 			{
 				FacebookBinding.logout();
 			}
 			break;
 		case AlertType.LogoutTwitterConfirmation:
-			if(str.Equals(Globals.TW_LOGOUT_BUT_CONFIRM))
+			if(buttonText.Equals(Globals.TW_LOGOUT_BUT_CONFIRM))
 			{
 				TwitterBinding.logout();
 				UpdateTwitterButtonIfNeeded();
@@ -787,14 +787,14 @@ public class MainMenuController : MonoBehaviour {
 		keyboardCursorGO.transform.localPosition = new Vector3(keyboardCursorXPos[pos],keyboardCursorGO.transform.localPosition.y,0.0f);
 	}
 	
-	private void AddLetterToName(char val,bool playSound)
+	private void AddLetterToName(char letter,bool playSound)
 	{
 		if(playSound)
 			KeyDownSound();
 		
 		// Spaces are refused as the first character and directly after another space, so a name
 		// never starts with or doubles a space.
-		if(val==' ')
+		if(letter==' ')
 		{
 			if(keyboardInsertIndex==0)
 				return;
@@ -803,7 +803,7 @@ public class MainMenuController : MonoBehaviour {
 				return;
 		}
 		
-		if(val==' ')
+		if(letter==' ')
 		{
 			keyboardEntryBoxes[keyboardInsertIndex].Hide(true);			
 		}
@@ -811,11 +811,11 @@ public class MainMenuController : MonoBehaviour {
 		{
 			// The sprite frame is the letter's offset from 'A', so 'A' is frame 0 and 'Z' is frame
 			// 25. Only uppercase A–Z are valid here.
-			keyboardEntryBoxes[keyboardInsertIndex].SetCurFrame(val-'A');
+			keyboardEntryBoxes[keyboardInsertIndex].SetCurFrame(letter-'A');
 			keyboardEntryBoxes[keyboardInsertIndex].Hide(false);			
 		}
 		
-		keyboardNameChars[keyboardInsertIndex] = val;
+		keyboardNameChars[keyboardInsertIndex] = letter;
 		
 		// The index never passes the last slot. Once 10 characters are in, further letters
 		// overwrite slot 9 and the cursor stays there.
@@ -880,7 +880,7 @@ public class MainMenuController : MonoBehaviour {
 		
 		BringInTitle();
 		
-		BringInOptionButtons(1.0f);
+		BringInOptionButtons(buttonPanelDelayReIntroduce);
 	}
 	
 	public void KeyPressedA()
@@ -1289,7 +1289,7 @@ public class MainMenuController : MonoBehaviour {
 			else
 			{
 				// Set before the scene load is triggered from the animation callback.
-				SaveGame.loadLevelMode = 1;
+				SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 				FadeOffBGMusic();
 				
 				FunctionAfterOptionsAnimOut = LoadGameModeAnimFinished;
@@ -1303,7 +1303,7 @@ public class MainMenuController : MonoBehaviour {
 	{
 		if(menuItemInputAllowed)
 		{
-			SaveGame.loadLevelMode = 1;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 			SaveGame.gameMode = BaseGameModeController.GameMode.TimeChallenge;
 		
 			menuItemInputAllowed = false;
@@ -1318,7 +1318,7 @@ public class MainMenuController : MonoBehaviour {
 	{
 		if(menuItemInputAllowed)
 		{
-			SaveGame.loadLevelMode = 1;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 			SaveGame.gameMode = BaseGameModeController.GameMode.FollowMyLead;
 		
 			menuItemInputAllowed = false;
@@ -1333,7 +1333,7 @@ public class MainMenuController : MonoBehaviour {
 	{
 		if(menuItemInputAllowed)
 		{
-			SaveGame.loadLevelMode = 1;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 			
 			SaveGame.gameMode = BaseGameModeController.GameMode.WordFinder;
 		
@@ -2027,7 +2027,7 @@ public class MainMenuController : MonoBehaviour {
 	{
 		if(largeDialogInputActive)
 		{
-			SaveGame.loadLevelMode = 1;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RANDOM_LEVEL;
 			AnimatePosition.Do(	whizzWordsTitle,EZAnimation.ANIM_MODE.To,titleStartPos,EZAnimation.cubicIn,titleDuration,0.0f,null,TitleFinishedOff);
 			largeDialogInputActive = false;
 			FunctionAfterDialogAnimOut = LoadGameModeAnimFinished;
@@ -2039,7 +2039,7 @@ public class MainMenuController : MonoBehaviour {
 	{
 		if(largeDialogInputActive)
 		{
-			SaveGame.loadLevelMode = 3;
+			SaveGame.loadLevelMode = SaveGame.USER_WANTS_RESUME_LEVEL;
 			AnimatePosition.Do(	whizzWordsTitle,EZAnimation.ANIM_MODE.To,titleStartPos,EZAnimation.cubicIn,titleDuration,0.0f,null,TitleFinishedOff);
 			largeDialogInputActive = false;
 			FunctionAfterDialogAnimOut = LoadGameModeAnimFinished;
@@ -2074,7 +2074,7 @@ public class MainMenuController : MonoBehaviour {
 		menuItemInputAllowed = true;
 		
 		BringInGameModes(true);
-		BringInOptionButtons(1.0f);
+		BringInOptionButtons(buttonPanelDelayReIntroduce);
 	}
 	
     private void SwipeOnSound()

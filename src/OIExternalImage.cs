@@ -39,8 +39,7 @@ public class OIExternalImage : MonoBehaviour
 			this.mat.SetTexture("_MainTex", this.texture);
 			this.spritePS.SetOffset(new Vector3(-5.12f, 3.84f, 0f));
 			this.spritePS.Setup(10.24f, 7.68f, this.mat);
-			Rect uVRect = new Rect(0f, 0f, 1f, 1f);
-			this.spritePS.SetUVs(uVRect);
+			this.spritePS.SetUVs(new Rect(0f, 0f, 1f, 1f));
 			this.spriteGO.active = false;
 		}
 		this.completed = true;

@@ -128,7 +128,7 @@ public class RulesController : MonoBehaviour
     /// Update counts this down once per frame. Start runs only when it reaches exactly 0, after 10
     /// frames, and it is never reset, so the countdown fires once.
     /// </summary>
-    private int InitialFrameGameWarmUp = 10;
+    private int InitialFrameGameWarmUp = Globals.INIT_FRAME_WARMUP;
 
     private OITimer generalTimer;
     private int currentPageNum;

@@ -158,7 +158,7 @@ public class StatsPopup : MonoBehaviour
     // Indexed by (int)DetailedGameMode, so the 13 entries must follow the enum order of BrainGame,
     // the four TimeChallenge lengths, the four FollowMyLead lengths, then the four WordFinder
     // lengths. Each entry is the score table the high-score section opens on for that mode.
-    defaultScorePageLUT = new int[13] {
+    defaultScorePageLUT = new int[(int)BaseGameModeController.DetailedGameMode.Len] {
       (int)HighScoreTable.PageNum.brain_score,
       (int)HighScoreTable.PageNum.tc5_score,
       (int)HighScoreTable.PageNum.tc10_score,
@@ -1359,7 +1359,7 @@ public class StatsPopup : MonoBehaviour
     // Sized 13 to match defaultScorePageLUT and the detailed modes, indexed by
     // (int)DetailedGameMode. Every mode Setup can produce needs a row here, or GetRating indexes a
     // null row.
-    this.ratingLUT = new Rating[13][];
+    this.ratingLUT = new Rating[(int)BaseGameModeController.DetailedGameMode.Len][];
     
     // Each row holds one Rating per rateText entry, in ascending trigger order, because GetRating
     // scans from the start and stops at the first trigger above the value. The last tier uses
@@ -1565,7 +1565,7 @@ public class StatsPopup : MonoBehaviour
     } else if (playersGameRef.totalLenAllWordsFound == 0) {
       statsRow6Value.Text = "0";
     } else {
-      statsRow6Value.Text = ((float)playersGameRef.totalLenAllWordsFound/(float)playersGameRef.numWordsFound).ToString("0.#");
+      statsRow6Value.Text = ((float)playersGameRef.totalLenAllWordsFound/playersGameRef.numWordsFound).ToString("0.#");
     }
     
     statsRow8Value.Text = playersGameRef.score.ToString();
@@ -1575,7 +1575,7 @@ public class StatsPopup : MonoBehaviour
     if (playersGameRef.score == 0) {
       statsRow10Value.Text = "0";
     } else {
-      statsRow10Value.Text = ((float)playersGameRef.score/(float)playersGameRef.numWordsFound).ToString("0.#");
+      statsRow10Value.Text = ((float)playersGameRef.score/playersGameRef.numWordsFound).ToString("0.#");
     }
     
     // Also stores playerRating, which the share-text methods reuse when no reveal was used.
@@ -1678,22 +1678,22 @@ public class StatsPopup : MonoBehaviour
   
   private void WordsFoundRefreshText()
   {
-    int a, u;
+    int numAvailable, numFound;
     // Same row mapping as InitialPopulation: row i+1 is word length 15-i, with row 0 untouched.
     for (int i=0; i<13; i++) {
-      a = playersGameRef.levelRef.numWordsOfLengthNotBanned[15-i];
-      u = playersGameRef.wordLengthsFound[15-i]; 
+      numAvailable = playersGameRef.levelRef.numWordsOfLengthNotBanned[15-i];
+      numFound = playersGameRef.wordLengthsFound[15-i]; 
       
-      wordsFoundStats3Rows[i+1].Text = u.ToString();
+      wordsFoundStats3Rows[i+1].Text = numFound.ToString();
       
       strB.Length = 0;
-      if (a == 0) {
+      if (numAvailable == 0) {
         strB.Append("---");
       } else {
         // Percentage found of that length, rounded. Finding 5 of 20 available gives
         // Mathf.RoundToInt(5.0 * 5) = 25 for "25%". When a length has no words, "---" is shown
         // instead of dividing by zero.
-        strB.Append(Mathf.RoundToInt((100f/a)*u));
+        strB.Append(Mathf.RoundToInt((100f/numAvailable)*numFound));
         strB.Append("%");
       }
       wordsFoundStats4Rows[i+1].Text = strB.ToString();
