@@ -37,7 +37,7 @@ public class OINumberScrollControl : MonoBehaviour
 	/// <summary>
 	/// Starting from int.MinValue makes the first change always count as new.
 	/// </summary>
-	private int prevValue = -2147483648;
+	private int prevValue = int.MinValue;
 
 	private void Awake()
 	{

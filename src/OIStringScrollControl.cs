@@ -26,7 +26,7 @@ public class OIStringScrollControl : MonoBehaviour
 	/// Starts at int.MinValue so the first step always counts as a change and refreshes the
 	/// display.
 	/// </summary>
-	private int prevValue = -2147483648;
+	private int prevValue = int.MinValue;
 
 	/// <summary>
 	/// Indexes valueOptions by the position in stringOptions, so valueOptions must be at least as
